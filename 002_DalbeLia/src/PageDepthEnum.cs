@@ -1,0 +1,12 @@
+namespace DalbeLia {
+    /// <summary>
+    /// Navigation depth of a page, ordered from TopLevel down to FourthLevel.
+    /// </summary>
+    public enum PageDepthEnum
+    {
+        TopLevel,
+        SecondLevel,
+        ThirdLevel,
+        FourthLevel
+    }
+}
