@@ -102,6 +102,16 @@ namespace DalbeLia
         }
 
 
+        public static T DeepClone<T>(T src)
+        {
+            return DeepClone<T>((object)src);
+        }
+
+        public static void DeepCopyObject<TSource, TDest>(TSource Source, TDest Dest)
+        {
+            DeepCopyObject<TSource, TDest>((object)Source, (object)Dest);
+        }
+
         public static void DeepCopyObject<TSource, TDest>(object Source, object Dest)
         {
             if (Source == null || Dest == null) return;

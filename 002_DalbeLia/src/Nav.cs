@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GalaSoft.MvvmLight.Messaging;
 using System.Windows;
 using System.Reflection;
-using DalbeLia.Pages;
 
 namespace DalbeLia
 {

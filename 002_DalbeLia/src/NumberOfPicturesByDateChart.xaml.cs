@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DalbeLia.Model;
 using peltefen;
-using DalbeLia.Model.DataLayer;
 
 namespace DalbeLia
 {

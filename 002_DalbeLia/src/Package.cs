@@ -10,8 +10,6 @@ using System.Windows;
 using System.Windows.Documents;
 
 using GalaSoft.MvvmLight.Messaging;
-using MetadataExtractor;
-using MetadataExtractor.Formats.Exif;
 using DalbeLia.ViewModel;
 using DalbeLia.Model;
 
@@ -58,7 +56,7 @@ namespace DalbeLia
                 if (File.Exists(dlg2.FileName))
                 {
                     var pr = WinPopupMessage.Show("File already exists.  Overwrite?", WinPopupButtons.OkCancel, false);
-                    if (pr != WinPopupResult.Ok) return;
+                    if (pr != WinPopupResult.OK) return;
                     File.Delete(dlg2.FileName);
                 }
 

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using DalbeLia.Model;
+using jm = peltefen;
 
 namespace DalbeLia {
     /// <summary>

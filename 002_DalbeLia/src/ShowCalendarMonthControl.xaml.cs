@@ -8,9 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using peltefen;
 using DalbeLia.Model;
-using DalbeLia.Model.DataLayer;
-using PhotoRater4.UI;
-using DalbeLia.UsrCtrl;
 using GalaSoft.MvvmLight.Messaging;
 
 namespace DalbeLia

@@ -5,6 +5,7 @@ namespace DalbeLia {
 	using System.Windows;
 	using System.Windows.Input;
 	using DalbeLia.Model;
+	using jm = peltefen;
 
 	public partial class WinAverageScoreByPhotographerChartDetails : Window, INotifyPropertyChanged {
 		public event PropertyChangedEventHandler PropertyChanged;

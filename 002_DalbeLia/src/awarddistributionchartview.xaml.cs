@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using DalbeLia.Model;
+using jm = peltefen;
 
 namespace DalbeLia
 {

@@ -1,7 +1,5 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
-using jmControls;
-using jmUtilitiesSource;
 using DalbeLia.WcfJson;
 using DalbeLia.WsJudging;
 using System;

@@ -339,7 +339,8 @@ namespace DalbeLia.ViewModel
                     // height 340. Setting the width therefore always overwrites any height set
                     // before.
                     heightSlideshow = value + 40;
-                    RaisePropertyChanging(heightSlideshowPropertyName);
+                    RaisePropertyChanged(widthSlideshowPropertyName);
+                    RaisePropertyChanged(heightSlideshowPropertyName);
 
                     loadSlideshow();
                 }

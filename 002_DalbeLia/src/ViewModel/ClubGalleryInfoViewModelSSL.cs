@@ -424,10 +424,8 @@ namespace DalbeLia.ViewModel
                     // the initial field values. Assigning heightSlideshow directly later is
                     // overwritten by the next width change.
                     heightSlideshow = value + 40;
-                    // Only PropertyChanging is raised for the width and height here, with no
-                    // PropertyChanged. Bindings to widthSlideshow or heightSlideshow are therefore
-                    // not told of the new value, although the snippet is rebuilt with it.
-                    RaisePropertyChanging(heightSlideshowPropertyName);
+                    RaisePropertyChanged(widthSlideshowPropertyName);
+                    RaisePropertyChanged(heightSlideshowPropertyName);
                     loadSlideshow();
                 }
             }

@@ -129,7 +129,7 @@ namespace DalbeLia.ViewModel
             }
             else
             {
-                ObservableCollection<Picture> temp = Picture.GetPicturesFromDisk(contest.ContestID);
+                List<Picture> temp = Picture.GetPicturesFromDisk(contest.ContestID);
 
                 if (temp != null)
                 {

@@ -9,7 +9,6 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using DalbeLia.Model;
 using System.Printing;
-using jmChart;
 using System.Windows.Documents;
 using System.Data;
 

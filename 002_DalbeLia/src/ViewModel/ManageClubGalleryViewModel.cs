@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using peltefen;
-using DalbeLia.Dal;
 using DalbeLia.Model;
 using System;
 using System.Collections.Generic;
@@ -872,7 +871,7 @@ namespace DalbeLia.ViewModel
             {
                 // Pictures are read from local disk for the data service's current contest, not
                 // from the currentContest property.
-                this.pList = Picture.GetPicturesFromDisk(this.dataService.CurrentContest.ContestID);
+                this.pList = new ObservableCollection<Picture>(Picture.GetPicturesFromDisk(this.dataService.CurrentContest.ContestID));
                 this.ContestName = contest.ContestName;
 
                 this.UploadTotalPictureCount = this.pList.Count;

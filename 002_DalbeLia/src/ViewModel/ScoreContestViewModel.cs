@@ -396,7 +396,7 @@ namespace DalbeLia.ViewModel
             scoresWithCounts.Clear();
             var list = new List<ScoreWithPictures>();
 
-            pictures = Picture.GetPicturesFromDisk(dataService.CurrentContest.ContestID);
+            pictures = new ObservableCollection<Picture>(Picture.GetPicturesFromDisk(dataService.CurrentContest.ContestID));
             var scoreList = getScoreList(pictures);
 
             foreach (var sc in scoreList)
