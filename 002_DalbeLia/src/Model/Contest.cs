@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
@@ -82,8 +83,12 @@ namespace DalbeLia.Model
         public bool IsScored { get { return _IsScored; } set { Set(IsScoredPropertyName, ref _IsScored, value); } }
 
         public const string AwardsPropertyName = "Awards";
-        private ObservableCollection<Award> _Awards = new ObservableCollection<Award>();
-        public ObservableCollection<Award> Awards { get { return _Awards; } set { Set(AwardsPropertyName, ref _Awards, value); } }
+        private IList<Award> _Awards = new ObservableCollection<Award>();
+        /// <summary>
+        /// Read back from JSON this is a plain list: a view sees added awards once the list is
+        /// replaced.
+        /// </summary>
+        public IList<Award> Awards { get { return _Awards; } set { Set(AwardsPropertyName, ref _Awards, value); } }
 
         public const string ContestNotesPropertyName = "ContestNotes";
         private string _ContestNotes = string.Empty;

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using System.Linq;
+using DalbeLia.Model;
+using Xunit;
+
+namespace DalbeLia.Tests
+{
+    public class ScoreTests
+    {
+        static Score Scored(params double[] passes)
+        {
+            return new Score { Scores = new List<double>(passes) };
+        }
+
+        [Fact]
+        public void ScoresOrderBestFirst()
+        {
+            var unscored = new Score();
+            var disqualified = new Score { IsDisqualified = true };
+            var second = Scored(9);
+            second.Award = new Award { AwardName = "Second", AwardValue = 2 };
+            var first = Scored(8);
+            first.Award = new Award { AwardName = "First", AwardValue = 1 };
+            var nine = Scored(7, 9);
+            var eight = Scored(9, 8);
+
+            var ordered = new[] { unscored, eight, disqualified, second, nine, first }.OrderBy(s => s).ToList();
+
+            Assert.Equal(new[] { first, second, nine, eight, disqualified, unscored }, ordered);
+            Assert.Equal(0, Scored(7, 9).CompareTo(nine));
+        }
+
+        [Fact]
+        public void StringsShowWhatTheScoreHolds()
+        {
+            Assert.Equal("None", new Score().ToString());
+            Assert.Equal("None", new Score().ToLongString());
+
+            var passes = Scored(7, 8.5);
+            Assert.Equal("8.5", passes.ToShortString());
+            Assert.Equal("7, 8.5", passes.ToNumericString());
+            Assert.Equal("7, 8.5", passes.ToLongString());
+            Assert.Equal(passes.ToString(), Scored(7, 8.5).ToString());
+
+            passes.Award = new Award { AwardName = "Gold", AwardValue = 1 };
+            Assert.Equal("Gold", passes.ToShortString());
+            Assert.Equal("Gold (7, 8.5)", passes.ToLongString());
+            Assert.Equal("7, 8.5", passes.ToNumericString());
+
+            var disqualified = new Score { IsDisqualified = true };
+            Assert.Equal("Disqualified", disqualified.ToShortString());
+            Assert.Equal("Disqualified", disqualified.ToNumericString());
+        }
+    }
+}
