@@ -1,0 +1,6 @@
+namespace DalbeLia.Model
+{
+    public class OrgSpaceCombined
+    {
+    }
+}
