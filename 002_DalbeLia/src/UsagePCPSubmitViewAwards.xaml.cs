@@ -131,8 +131,8 @@ namespace DalbeLia {
                     string id = ((string)e.Argument);
                     this.dataService.DeleteActivityLogPcpSubmitPicturesAward(id);
                     e.Result = id;
-                } catch (Exception eee) {
-                    e.Result = eee;
+                } catch (Exception ex) {
+                    e.Result = ex;
                 }
             };
             bw.RunWorkerCompleted += (s, e) => {

@@ -128,8 +128,8 @@ namespace DalbeLia {
                     string id = ((string)e.Argument);
                     this.dataService.DeleteActivityLogPcpSubmitPicturesCurrent(id);
                     e.Result = id;
-                } catch (Exception eee) {
-                    e.Result = eee;
+                } catch (Exception ex) {
+                    e.Result = ex;
                 }
             };
             bw.RunWorkerCompleted += (s, e) => {

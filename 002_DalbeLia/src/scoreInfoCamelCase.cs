@@ -1,5 +1,6 @@
 using DalbeLia.Model;
 using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.Messaging;
 
 namespace DalbeLia
 {
@@ -20,6 +21,10 @@ namespace DalbeLia
 
         public const string isSelectedPropertyName = "isSelected";
         private bool _isSelected = false;
-        public bool isSelected { get { return _isSelected; } set { Set(isSelectedPropertyName, ref _isSelected, value); } }
+        /// <summary>
+        /// A change is announced with ScoreInfoChangedMessage, so a page showing the selected
+        /// scores' pictures reloads them.
+        /// </summary>
+        public bool isSelected { get { return _isSelected; } set { if (Set(isSelectedPropertyName, ref _isSelected, value)) Messenger.Default.Send(new ScoreInfoChangedMessage()); } }
     }
 }

@@ -1,12 +1,14 @@
 using System;
 using System.IO;
 using System.Reflection;
+using DalbeLia.Model;
 
 namespace DalbeLia.Tests
 {
     /// <summary>
     /// Points Utils.DataFolderPath at a fresh temporary folder, so no test writes into the home
-    /// folder's data.
+    /// folder's data, and gives the test a fresh DataService.ds. It is set directly because the
+    /// getter first asks MvvmLight whether a designer runs, which needs WPF.
     /// </summary>
     public sealed class TempDataFolder : IDisposable
     {
@@ -16,6 +18,7 @@ namespace DalbeLia.Tests
         {
             Directory.CreateDirectory(Path);
             typeof(Utils).GetField("_DataFolderPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Path);
+            typeof(DataService).GetField("_ds", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new DataService());
         }
 
         public void Dispose()

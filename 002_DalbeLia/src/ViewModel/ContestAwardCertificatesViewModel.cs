@@ -771,10 +771,11 @@ namespace DalbeLia.ViewModel
             {
                 if (_AwardString != value)
                 {
-
+                    string oldvalue = _AwardString;
                     RaisePropertyChanging(AwardStringPropertyName);
                     _AwardString = value;
                     RaisePropertyChanged(AwardStringPropertyName);
+                    Messenger.Default.Send<AwardStringChangedMessage>(new AwardStringChangedMessage(oldvalue, value));
                 }
             }
         }
