@@ -41,7 +41,7 @@ namespace DalbeLia
             set { SetValue(orgNameProperty, value); }
         }
 
-        public static readonly DependencyProperty includeBuildNumberProperty = DependencyProperty.Register("includeBuildNumber", typeof(bool), typeof(UsagePCPSubmit), new FrameworkPropertyMetadata(false, null));
+        public static readonly DependencyProperty includeBuildNumberProperty = DependencyProperty.Register("includeBuildNumber", typeof(bool), typeof(UsagePCPSubmit), new FrameworkPropertyMetadata(false, (d, e) => { var v = (UsagePCPSubmit)d; if (v.aLogs != null) v.createChart(); }));
         public bool includeBuildNumber {
             get { return (bool)GetValue(includeBuildNumberProperty); }
             set { SetValue(includeBuildNumberProperty, value); }

@@ -40,7 +40,7 @@ namespace DalbeLia {
             set { SetValue(orgNameProperty, value); }
         }
 
-        public static readonly DependencyProperty includeBuildNumberProperty = DependencyProperty.Register("includeBuildNumber", typeof(bool), typeof(UsagePCPSubmitViewCurrent), new FrameworkPropertyMetadata(false));
+        public static readonly DependencyProperty includeBuildNumberProperty = DependencyProperty.Register("includeBuildNumber", typeof(bool), typeof(UsagePCPSubmitViewCurrent), new FrameworkPropertyMetadata(false, (d, e) => { var v = (UsagePCPSubmitViewCurrent)d; if (v.aLogs != null) v.createChart(); }));
         public bool includeBuildNumber {
             get { return (bool)GetValue(includeBuildNumberProperty); }
             set { SetValue(includeBuildNumberProperty, value); }
