@@ -141,7 +141,10 @@ namespace DalbeLia {
             // The caption strip is kept as wide as the image, so captions sit at its edges.
             bottomGridWidth = img.MaxWidth;
 
-            this.KeyUp += doKeyboardKeyPressed;                                                         // events from 2nd monitor and control windows can end up here
+            if (kpController.IsSetUp)
+                kpController.KeypadKeyPressed += doKeyPadKeyPressed;
+            else
+                this.KeyUp += doKeyboardKeyPressed;                                                         // events from 2nd monitor and control windows can end up here
 
             // An empty list closes at once. isClosing is set first so that key handlers ignore
             // further input.
@@ -153,6 +156,10 @@ namespace DalbeLia {
         }
 
         void doUnloaded(object sender, RoutedEventArgs e) {
+            if (kpController.IsSetUp)
+                kpController.KeypadKeyPressed -= doKeyPadKeyPressed;
+            else
+                this.KeyUp -= doKeyboardKeyPressed;
             // The timers are stopped so that ticks do not run while the window is unloaded.
             if (tmrCaption != null) tmrCaption.Stop();         // turn off timer if user calls up another window, like settings
             if (tmrAutoAdvance != null) tmrAutoAdvance.Stop();
