@@ -25,6 +25,8 @@ namespace DalbeLia
             // The window is never allowed to stay maximized, so the saved size always describes a
             // normal window.
             StateChanged += (s, e) => { if (WindowState == WindowState.Maximized) WindowState = WindowState.Normal; };
+            // The keypads are read through this window's handle, which exists from SourceInitialized on.
+            SourceInitialized += (s, e) => kpController = new KeyPadController(this);
         }
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {

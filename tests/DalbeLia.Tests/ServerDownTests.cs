@@ -12,7 +12,7 @@ namespace DalbeLia.Tests
     /// </summary>
     public class ServerDownTests
     {
-        static string UnusedLocalUrl()
+        internal static string UnusedLocalUrl()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();

@@ -2,13 +2,16 @@ using System;
 using System.IO;
 using System.Reflection;
 using DalbeLia.Model;
+using GalaSoft.MvvmLight.Messaging;
 
 namespace DalbeLia.Tests
 {
     /// <summary>
     /// Points Utils.DataFolderPath at a fresh temporary folder, so no test writes into the home
     /// folder's data, and gives the test a fresh DataService.ds. It is set directly because the
-    /// getter first asks MvvmLight whether a designer runs, which needs WPF.
+    /// getter first asks MvvmLight whether a designer runs, which needs WPF. MvvmLight's
+    /// Messenger also schedules its clean-up on WPF's dispatcher, which Mono lacks: it is marked
+    /// as scheduled already.
     /// </summary>
     public sealed class TempDataFolder : IDisposable
     {
@@ -19,6 +22,7 @@ namespace DalbeLia.Tests
             Directory.CreateDirectory(Path);
             typeof(Utils).GetField("_DataFolderPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Path);
             typeof(DataService).GetField("_ds", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new DataService());
+            typeof(Messenger).GetField("_isCleanupRegistered", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Messenger.Default, true);
         }
 
         public void Dispose()

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.ServiceModel;
 using System.Windows;
+using System.Windows.Input;
 using System.Windows.Threading;
 using DalbeLia.Model;
 using GalaSoft.MvvmLight;
@@ -191,12 +192,14 @@ namespace DalbeLia.ViewModel
         #endregion
 
         #region Commands
+        // Typed ICommand: MvvmLight's RelayCommand needs WPF as soon as a field of its type is
+        // loaded, and the login and busy rules are tested without WPF.
 
-        private RelayCommand _LoadedCommand;
+        private ICommand _LoadedCommand;
         /// <summary>
         /// Logs in with the pair remembered from the last session, once the window is up.
         /// </summary>
-        public RelayCommand LoadedCommand
+        public ICommand LoadedCommand
         {
             get
             {
@@ -208,11 +211,11 @@ namespace DalbeLia.ViewModel
             }
         }
 
-        private RelayCommand<object> _LoginCommand;
+        private ICommand _LoginCommand;
         /// <summary>
         /// The parameter is the PasswordBox holding the password.
         /// </summary>
-        public RelayCommand<object> LoginCommand
+        public ICommand LoginCommand
         {
             get
             {
@@ -224,8 +227,8 @@ namespace DalbeLia.ViewModel
             }
         }
 
-        private RelayCommand _RetrievePasswordCommand;
-        public RelayCommand RetrievePasswordCommand
+        private ICommand _RetrievePasswordCommand;
+        public ICommand RetrievePasswordCommand
         {
             get
             {
@@ -238,17 +241,17 @@ namespace DalbeLia.ViewModel
             }
         }
 
-        private RelayCommand<string> _GoToPageCommand;
-        public RelayCommand<string> GoToPageCommand
+        private ICommand _GoToPageCommand;
+        public ICommand GoToPageCommand
         {
             get { return _GoToPageCommand ?? (_GoToPageCommand = new RelayCommand<string>(goToPage, p => IsLoggedIn)); }
         }
 
-        private RelayCommand<string> _OpenDialogCommand;
+        private ICommand _OpenDialogCommand;
         /// <summary>
         /// Opens a dialog of the menu: "About", "ChangeUserInfo" or "FocusScreen".
         /// </summary>
-        public RelayCommand<string> OpenDialogCommand
+        public ICommand OpenDialogCommand
         {
             get
             {
