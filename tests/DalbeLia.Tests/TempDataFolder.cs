@@ -8,7 +8,9 @@ namespace DalbeLia.Tests
     /// <summary>
     /// Points Utils.DataFolderPath at a fresh temporary folder, so no test writes into the home
     /// folder's data, and gives the test a fresh DataService.ds. It is set directly because the
-    /// getter first asks MvvmLight whether a designer runs, which needs WPF.
+    /// getter first asks MvvmLight whether a designer runs, which needs WPF. The file paths Utils
+    /// caches from the data folder (Orgs.json, Profiles.json ...) are cleared with it, or a test
+    /// would write into an earlier test's deleted folder.
     /// </summary>
     public sealed class TempDataFolder : IDisposable
     {
@@ -18,6 +20,8 @@ namespace DalbeLia.Tests
         {
             Directory.CreateDirectory(Path);
             typeof(Utils).GetField("_DataFolderPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Path);
+            foreach (string cached in new[] { "_PrefsDataPath", "_AppDataPath", "_OrgsDataPath", "_PhotographerClassesDataPath", "_UserProfilesDataPath", "_ErrorLogExceptionsPath" })
+                typeof(Utils).GetField(cached, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             typeof(DataService).GetField("_ds", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new DataService());
         }
 

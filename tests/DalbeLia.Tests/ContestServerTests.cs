@@ -1,0 +1,300 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.ServiceModel;
+using System.ServiceModel.Configuration;
+using System.Threading;
+using DalbeLia.Model;
+using DalbeLia.WcfJson;
+using DalbeLia.WsJudging;
+using Xunit;
+using Keystrokes = DalbeLia.NetworkKeystrokeServiceWS;
+
+namespace DalbeLia.Tests
+{
+    /// <summary>
+    /// Runs the contest server stand-in (mono ContestServer.exe) on a free loopback port with a
+    /// temporary data folder, which starts from its seed.
+    /// </summary>
+    public sealed class ContestServerFixture : IDisposable
+    {
+        public string Url { get; }
+        readonly string data = Path.Combine(Path.GetTempPath(), "ContestServerTests_" + Guid.NewGuid().ToString("N"));
+        readonly Process server;
+
+        public ContestServerFixture()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ContestServer.exe");
+            server = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" {Url} \"{data}\"") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
+            // its one line of output says that all three services listen
+            string line = server.StandardOutput.ReadLine();
+            if (line == null || !line.Contains("listening")) throw new InvalidOperationException("The contest server stand-in did not start: " + line);
+        }
+
+        public void Dispose()
+        {
+            server.StandardInput.WriteLine();
+            if (!server.WaitForExit(10000)) server.Kill();
+            Directory.Delete(data, true);
+        }
+    }
+
+    [CollectionDefinition("ContestServer")]
+    public class ContestServerCollection : ICollectionFixture<ContestServerFixture> { }
+
+    /// <summary>
+    /// The app's server jobs, through DataService, Log and the app's own proxies, against the
+    /// stand-in. Several DataService reads fill an ObservableCollection&lt;T&gt;, which Mono's
+    /// JavaScriptSerializer cannot: those read-backs go through the proxy and JSON instead.
+    /// </summary>
+    [Collection("ContestServer")]
+    public class ContestServerTests
+    {
+        const string Club = "Example Photo Club";
+        readonly string url;
+
+        public ContestServerTests(ContestServerFixture server) { url = server.Url; }
+
+        TempDataFolder Connect()
+        {
+            var folder = new TempDataFolder();
+            DataService.ds.GetPrefs().WebServiceURL = url;
+            return folder;
+        }
+
+        /// <summary>
+        /// The CurrentUserProfile setter sends an MvvmLight message, and the Messenger's cleanup
+        /// needs a WPF Dispatcher under Mono: the field is set directly.
+        /// </summary>
+        static void LogIn(UserProfile user) =>
+            typeof(DataService).GetField("_CurrentUserProfile", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(DataService.ds, user);
+
+        static T Read<T>(Func<WcfJsonClient, string> call)
+        {
+            using (WcfJsonClient client = ServiceClient.client) return Utils.ser.Deserialize<T>(call(client));
+        }
+
+        /// <summary>Log sends in the background: this waits until the stand-in has what it sent.</summary>
+        static void WaitFor(Func<bool> arrived)
+        {
+            for (int i = 0; i < 100 && !arrived(); i++) Thread.Sleep(100);
+            Assert.True(arrived());
+        }
+
+        [Fact]
+        public void OrganisationIsSavedReadBackAndDeleted()
+        {
+            using (Connect())
+            {
+                IDataService ds = DataService.ds;
+                ds.SaveOrgToServer(new Organization { OrgName = "Lens Club", CanSync = true });
+
+                // GetOrgsFromServer: ObservableCollection
+                var orgs = Read<List<Organization>>(c => c.GetOrgs(XferKey.GenKey()));
+                Assert.Contains(orgs, o => o.OrgName == Club);
+                Organization saved = orgs.Single(o => o.OrgName == "Lens Club");
+                Assert.True(saved.CanSync);
+                ds.GetOrgsFromDisk().Add(saved);
+                ds.SaveOrgsToDisk();
+                Assert.Contains(Utils.DeserializeFile<List<Organization>>(Utils.OrgsDataPath), o => o.OrgName == "Lens Club");
+
+                ds.DeleteOrgFromServer("Lens Club");
+                Assert.DoesNotContain(Read<List<Organization>>(c => c.GetOrgs(XferKey.GenKey())), o => o.OrgName == "Lens Club");
+            }
+        }
+
+        [Fact]
+        public void UserProfileIsSavedAndGetsItsPasswords()
+        {
+            using (Connect())
+            {
+                var profile = new UserProfile { OrgName = Club, FirstName = " Ann ", LastName = "Lee", Email = "ann@club.example", Password = "first" };
+                Assert.Equal(string.Empty, UserProfile.saveUserProfile(profile));
+                DataService.ds.SetPasswords("ANN@club.example", "second");
+
+                // GetUserProfilesFromServer: ObservableCollection
+                var profiles = Read<List<UserProfile>>(c => c.GetUserProfilesJson(XferKey.GenKey()));
+                UserProfile saved = profiles.Single(p => p.UserProfileID == profile.UserProfileID);
+                Assert.Equal("Ann", saved.FirstName);
+                Assert.Equal("second", saved.Password);
+                UserProfile admin = profiles.Single(p => p.Email == "admin@club.example");
+                Assert.True(admin.GlobalAdmin && admin.OrgAdmin);
+
+                DataService.ds.DeleteUserProfileOnServer(saved);
+                Assert.DoesNotContain(Read<List<UserProfile>>(c => c.GetUserProfilesJson(XferKey.GenKey())), p => p.UserProfileID == profile.UserProfileID);
+            }
+        }
+
+        [Fact]
+        public void ActivityLogIsFilteredCountedAndDeletedByDate()
+        {
+            using (Connect())
+            {
+                IDataService ds = DataService.ds;
+                LogIn(new UserProfile { OrgName = Club, FirstName = "Ann", Email = "ann@club.example" });
+                Log.LogActivity("Save Org", "Spring", 20240315, 20240310, "Lens Club");
+                DateTime now = DateTime.UtcNow;
+                WaitFor(() => ds.GetActivityLogCountBeforeDate(now.AddMinutes(5)) == 1);
+                Assert.Equal(0, ds.GetActivityLogCountBeforeDate(now.AddDays(-1)));
+                Assert.True(Math.Abs((ds.GetOldestActivityLog() - now).TotalMinutes) < 5);
+
+                // GetActivityLogFromServer: ObservableCollection
+                ActivityLog log = Read<List<ActivityLog>>(c => c.GetActivityLogJson(XferKey.GenKey(), now.AddDays(-1), now)).Single();
+                Assert.Equal(new[] { "Save Org", "Ann", "Spring", "Lens Club" }, new[] { log.CommandName, log.FirstName, log.ContestName, log.Note });
+                Assert.Equal(20240315, log.ContestDateNumber);
+                Assert.Empty(Read<List<ActivityLog>>(c => c.GetActivityLogJson(XferKey.GenKey(), now.AddDays(-9), now.AddDays(-3))));
+
+                ds.DeleteActivityLogBeforeDateOnServer(now.AddDays(-1));
+                Assert.Equal(1, ds.GetActivityLogCountBeforeDate(now.AddMinutes(5)));
+                ds.DeleteActivityLogBeforeDateOnServer(now.AddDays(1));
+                Assert.Equal(0, ds.GetActivityLogCountBeforeDate(now.AddMinutes(5)));
+            }
+        }
+
+        [Fact]
+        public void PageUsageLogIsDeletedByPageName()
+        {
+            using (Connect())
+            {
+                IDataService ds = DataService.ds;
+                // as Nav.goToPage logs each page visit
+                Log.LogActivity("PageUsage", "Contests", 0, 0, string.Empty);
+                Log.LogActivity("PageUsage", "Prefs", 0, 0, string.Empty);
+                Func<string[]> pages = () => ds.GetPageUsageLogFromServer(DateTime.UtcNow.AddDays(-1), DateTime.UtcNow).Select(p => p.PageName).OrderBy(p => p).ToArray();
+                WaitFor(() => pages().Length == 2);
+                Assert.Equal(new[] { "Contests", "Prefs" }, pages());
+                Assert.Equal(2, ds.GetPageUsageLogCountBeforeDate(DateTime.UtcNow.AddMinutes(5)));
+
+                ds.DeletePageUsageLogsByPageName("Contests");
+                Assert.Equal(new[] { "Prefs" }, pages());
+            }
+        }
+
+        [Fact]
+        public void ErrorReportOfLogExceptionArrives()
+        {
+            using (Connect())
+            {
+                LogIn(new UserProfile { OrgName = Club, FirstName = "Ann", LastName = "Lee" });
+                Log.LogException("ContestServerTests", new InvalidOperationException("outer", new Exception("inner cause")));
+                List<ErrorLog> reports = null;
+                WaitFor(() => (reports = Read<List<ErrorLog>>(c => c.GetErrorReportsJson(XferKey.GenKey()))).Count == 1);
+                Assert.Equal("Ann Lee", reports[0].FullName);
+                Assert.Contains("inner cause", reports[0].Msg);
+
+                using (WcfJsonClient client = ServiceClient.client) client.DeleteErrorReport(XferKey.GenKey(), reports[0].ErrorReportID);
+                Assert.Empty(Read<List<ErrorLog>>(c => c.GetErrorReportsJson(XferKey.GenKey())));
+            }
+        }
+
+        [Fact]
+        public void StartupConstantsAreSavedAndCounted()
+        {
+            using (Connect())
+            {
+                IDataService ds = DataService.ds;
+                ds.SaveStartupConstants(new[] { new StartupConstant { StartupConstantName = "networkKeystrokeRefreshInterval", StartupConstantValue = "3" } });
+                Assert.Equal("3", ds.GetStartupConstants().Single(c => c.StartupConstantName == "networkKeystrokeRefreshInterval").StartupConstantValue);
+                Assert.Contains(ds.GetDataTableRowCounts(), r => r.StringValue == "StartupConstants" && r.IntValue == 1);
+            }
+        }
+
+        [Fact]
+        public void ClubPictureIsUploadedReadAndCompacted()
+        {
+            using (Connect())
+            {
+                IDataService ds = DataService.ds;
+                byte[] jpeg;
+                using (var bitmap = new Bitmap(400, 200))
+                using (var stream = new MemoryStream())
+                {
+                    bitmap.Save(stream, ImageFormat.Jpeg);
+                    jpeg = stream.ToArray();
+                }
+                // as ManageClubGalleryViewModel uploads (view models need WPF under Mono)
+                var picture = new ClubPicture { PictureID = "cp1", ContestID = "c1", ContestName = "Spring", Title = "Dawn", Category = "Nature" };
+                using (WcfJsonClient client = ServiceClient.client) client.SaveClubPictureJson(XferKey.GenKey(), "Gallery Club", Utils.ser.Serialize(picture), jpeg);
+                Func<long> size = () => Read<List<ClubFileSizeUsage>>(c => c.GetClubFileSizeUsagesJson(XferKey.GenKey())).Single(u => u.OrgName == "Gallery Club").TotalFileSize;
+
+                ClubPicture read = ds.GetClubPictures("Gallery Club").Single();
+                Assert.Equal(new[] { "Dawn", "Nature", "Gallery Club" }, new[] { read.Title, read.Category, read.OrgName });
+                Assert.Equal("Spring", ds.GetClubContests("Gallery Club").Single().ContestName);
+                Assert.Equal(jpeg.Length, size());
+
+                Assert.True(ds.CompactClubPicture("cp1", "Gallery Club", 100));
+                Assert.InRange(size(), 1, jpeg.Length - 1);
+                Assert.False(ds.CompactClubPicture("cp1", "Gallery Club", 100));
+
+                ds.DeleteClubGalleryPicsOnSvr("Gallery Club");
+                Assert.Empty(ds.GetClubPictures("Gallery Club"));
+            }
+        }
+
+        [Fact]
+        public void RemoteJudgingContestGetsItsPictures()
+        {
+            using (Connect())
+            using (WsJudgingSoapClient proxy = ServiceClient.judgingClient)
+            {
+                // as RemoteJudgingAdmin.updateToJudges sends a contest to its judges
+                proxy.SaveContestRemoteInfo(XferKey.GenKey(), new ContestRemoteInfo { ContestID = "rc1", ContestName = "Autumn", OrgName = Club, JudgeEmails = "judge@club.example" });
+                Assert.Empty(proxy.getRemoteJudgingPictureIDs(XferKey.GenKey(), "rc1"));
+                proxy.postRemoteJudgingPictureBytes(XferKey.GenKey(), "rc1", "rp1", "Leaves", new byte[] { 1, 2, 3 });
+                Assert.Equal(new[] { "rp1" }, proxy.getRemoteJudgingPictureIDs(XferKey.GenKey(), "rc1"));
+
+                ContestRemoteInfo info = proxy.GetContestRemoteInfo(XferKey.GenKey(), "rc1");
+                Assert.Equal(new[] { "Autumn", "judge@club.example" }, new[] { info.ContestName, info.JudgeEmails });
+                Assert.Equal(1, info.NumPictures);
+                Assert.Equal("Leaves", proxy.getAllRemotePictureFiles(XferKey.GenKey()).Single().Title);
+
+                proxy.deleteRemoteJudgingContest(XferKey.GenKey(), "rc1");
+                Assert.Empty(proxy.getAllContestRemoteFolders(XferKey.GenKey()));
+                Assert.Null(proxy.GetContestRemoteInfo(XferKey.GenKey(), "rc1"));
+            }
+        }
+
+        [Fact]
+        public void NetworkKeystrokeIsQueuedThenRead()
+        {
+            // Mono cannot make a client from an App.config endpoint name here (it scans DalbeLia.exe's
+            // types, which need WPF), so the client gets that endpoint's path at the stand-in's address.
+            var endpoint = ((ClientSection)ConfigurationManager.GetSection("system.serviceModel/client")).Endpoints.Cast<ChannelEndpointElement>().Single(e => e.Name == "NetworkKeystrokeServiceSoap");
+            using (var client = new Keystrokes.NetworkKeystrokeServiceSoapClient(new BasicHttpBinding(), new EndpointAddress(url + endpoint.Address.AbsolutePath)))
+            {
+                long before = DateTime.UtcNow.Ticks;
+                ((Keystrokes.NetworkKeystrokeServiceSoap)client).setKeystroke(new Keystrokes.setKeystrokeRequest(new Keystrokes.setKeystrokeRequestBody()));
+                // as NetworkKeystrokeUtils polls
+                Keystrokes.NetworkKeystroke keystroke = client.getKeystrokes(new Keystrokes.ArrayOfString()).Single();
+                Assert.InRange(keystroke.TimeStampUtcTics, before, DateTime.UtcNow.Ticks);
+                Assert.Empty(client.getKeystrokes(new Keystrokes.ArrayOfString()) ?? new Keystrokes.NetworkKeystroke[0]);
+            }
+        }
+
+        [Fact]
+        public void StaleTransferKeyIsRefused()
+        {
+            using (Connect())
+            using (WcfJsonClient client = ServiceClient.client)
+            using (WsJudgingSoapClient judging = ServiceClient.judgingClient)
+            {
+                string stale = new string(DateTime.UtcNow.AddMinutes(-11).Ticks.ToString().Reverse().ToArray());
+                Assert.ThrowsAny<FaultException>(() => client.GetOrgs(stale));
+                Assert.ThrowsAny<FaultException>(() => judging.GetJudge(stale, "admin@club.example"));
+                Assert.Contains(Club, client.GetOrgs(XferKey.GenKey()));
+            }
+        }
+    }
+}
