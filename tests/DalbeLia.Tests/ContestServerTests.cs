@@ -8,7 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.ServiceModel;
 using System.ServiceModel.Configuration;
 using System.Threading;
@@ -74,12 +73,7 @@ namespace DalbeLia.Tests
             return folder;
         }
 
-        /// <summary>
-        /// The CurrentUserProfile setter sends an MvvmLight message, and the Messenger's cleanup
-        /// needs a WPF Dispatcher under Mono: the field is set directly.
-        /// </summary>
-        static void LogIn(UserProfile user) =>
-            typeof(DataService).GetField("_CurrentUserProfile", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(DataService.ds, user);
+        static void LogIn(UserProfile user) => DataService.ds.CurrentUserProfile = user;
 
         static T Read<T>(Func<WcfJsonClient, string> call)
         {
