@@ -145,8 +145,6 @@ namespace DalbeLia {
             AllClasses = allClasses;
         }
         private void doSelectClasses(object sender, EventArgs e) {
-            ListBox lb = sender as ListBox; // the class list: its selection becomes SelectedClasses, none selected = "All"
-            if (lb != null) SelectedClasses = new ObservableCollection<string>(lb.SelectedItems.Count > 0 ? lb.SelectedItems.Cast<string>() : new[] { "All" });
             createCharts();
         }
 

@@ -155,8 +155,6 @@ namespace DalbeLia
         /// Any change to the class selection redraws the whole chart from the cache and from disk.
         /// </summary>
         private void doSelectClass(object sender, EventArgs e) {
-            ListBox lb = sender as ListBox; // the class list: its selection becomes SelectedClasses, none selected = "All"
-            if (lb != null) SelectedClasses = new ObservableCollection<string>(lb.SelectedItems.Count > 0 ? lb.SelectedItems.Cast<string>() : new[] { "All" });
             createChart();
         }
         private void createChart()
