@@ -132,6 +132,16 @@ namespace ContestServer
             File.WriteAllBytes(path, bytes ?? new byte[0]);
         }
 
+        public bool HasBlob(string kind, string key) => File.Exists(BlobPath(kind, key));
+
+        /// <summary>The keys of the kind's files, read back from their names.</summary>
+        public List<string> BlobKeys(string kind)
+        {
+            string folder = Path.Combine(Folder, "files", kind);
+            return (Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0]).Select(Path.GetFileName)
+                .Select(n => Encoding.UTF8.GetString(Enumerable.Range(0, n.Length / 2).Select(i => Convert.ToByte(n.Substring(2 * i, 2), 16)).ToArray())).ToList();
+        }
+
         public byte[] GetBlob(string kind, string key) => File.Exists(BlobPath(kind, key)) ? File.ReadAllBytes(BlobPath(kind, key)) : new byte[0];
 
         public void DropBlob(string kind, string key) => File.Delete(BlobPath(kind, key));

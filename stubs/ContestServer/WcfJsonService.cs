@@ -147,6 +147,83 @@ namespace ContestServer
         /// <summary>The stand-in keeps no resized copies of pictures, so there is nothing to purge.</summary>
         [OperationContract] public void PurgeOldResizedPictures(string xferKey) => CheckKey(xferKey);
 
+        // ---- the server picture check: records and files that have lost their counterpart. Each
+        // Clean removes exactly what its Get lists; a file's key is contestID/pictureID (contest
+        // pictures) or orgName/pictureID (club gallery), as the listings of files show it.
+
+        static string PictureKey(Rec p) => S(p, "ContestID") + "/" + S(p, "PictureID");
+
+        static string ClubKey(Rec p) => S(p, "OrgName") + "/" + S(p, "PictureID");
+
+        static bool NoContest(Store s, string contestID) => !s["Contests"].Any(c => S(c, "ContestID") == contestID);
+
+        /// <summary>The kind's files whose key no record of the table has.</summary>
+        static string[] FilesNoRecord(Store s, string kind, string table, Func<Rec, string> key) => s.BlobKeys(kind).Except(s[table].Select(key)).ToArray();
+
+        static void DropFiles(Store s, string kind, string[] keys) { foreach (string k in keys) s.DropBlob(kind, k); }
+
+        /// <summary>Pictures whose contest is not in the store; cleaning deletes them with their files.</summary>
+        [OperationContract] public string[] GetPictureIDsNoContest(string xferKey) => db.Read(xferKey, s => s["Pictures"].Where(p => NoContest(s, S(p, "ContestID"))).Select(p => S(p, "PictureID")).ToArray());
+
+        [OperationContract] public void CleanPictureIDsNoContest(string xferKey) => db.Write(xferKey, s => DeletePictures(s, p => NoContest(s, S(p, "ContestID"))));
+
+        /// <summary>The contest IDs of picture files whose contest is not in the store; cleaning deletes those files.</summary>
+        [OperationContract] public string[] GetContestFileIDsNoDb(string xferKey) => db.Read(xferKey, ContestFilesNoDb);
+
+        [OperationContract] public void CleanContestFileIDsNoDb(string xferKey) => db.Write(xferKey, s =>
+        {
+            string[] contestIDs = ContestFilesNoDb(s);
+            DropFiles(s, "contest", s.BlobKeys("contest").Where(k => contestIDs.Contains(k.Split('/')[0])).ToArray());
+        });
+
+        static string[] ContestFilesNoDb(Store s) =>
+            s.BlobKeys("contest").Select(k => k.Split('/')[0]).Distinct().Where(id => NoContest(s, id)).ToArray();
+
+        /// <summary>Pictures whose file is missing; cleaning deletes the records.</summary>
+        [OperationContract] public string[] GetPictureIDsNoFile(string xferKey) => db.Read(xferKey, s =>
+            s["Pictures"].Where(p => !s.HasBlob("contest", PictureKey(p))).Select(p => S(p, "PictureID")).ToArray());
+
+        [OperationContract] public void CleanPicturesNoFile(string xferKey) => db.Write(xferKey, s => s.Remove("Pictures", p => !s.HasBlob("contest", PictureKey(p))));
+
+        /// <summary>Picture files with no picture record; cleaning deletes the files.</summary>
+        [OperationContract] public string[] GetPictureFilesNoDb(string xferKey) => db.Read(xferKey, s => FilesNoRecord(s, "contest", "Pictures", PictureKey));
+
+        [OperationContract] public void CleanPictureFilesNoDb(string xferKey) => db.Write(xferKey, s => DropFiles(s, "contest", FilesNoRecord(s, "contest", "Pictures", PictureKey)));
+
+        /// <summary>Club gallery files with no club picture record; cleaning deletes the files.</summary>
+        [OperationContract] public string[] GetClubPictureIDsNoDbEntry(string xferKey) => db.Read(xferKey, s => FilesNoRecord(s, "club", "ClubPictures", ClubKey));
+
+        [OperationContract] public void CleanClubFilesNoDbEntry(string xferKey) => db.Write(xferKey, s => DropFiles(s, "club", FilesNoRecord(s, "club", "ClubPictures", ClubKey)));
+
+        /// <summary>Club gallery pictures whose file is missing; cleaning deletes the records.</summary>
+        [OperationContract] public string[] GetClubPicturesNoFile(string xferKey) => db.Read(xferKey, s =>
+            s["ClubPictures"].Where(p => !s.HasBlob("club", ClubKey(p))).Select(p => S(p, "PictureID")).ToArray());
+
+        [OperationContract] public void CleanClubPicturesNoFile(string xferKey) => db.Write(xferKey, s => s.Remove("ClubPictures", p => !s.HasBlob("club", ClubKey(p))));
+
+        /// <summary>The stand-in keeps no resized copies (CompactClubPicture shrinks in place): none to list or purge.</summary>
+        [OperationContract] public string[] GetResizedPictures(string xferKey) { CheckKey(xferKey); return new string[0]; }
+
+        [OperationContract] public void PurgeResizedPictures(string xferKey) => CheckKey(xferKey);
+
+        static bool NoProfile(Store s, Rec log) => !s["UserProfiles"].Any(u => S(u, "UserProfileID") == S(log, "UserProfileID"));
+
+        /// <summary>Prefs logs whose UserProfileID no profile has, one empty PrefsLog each (the app's declares no members).</summary>
+        [OperationContract] public PrefsLog[] GetPrefsLogNoProfile(string xferKey) => db.Read(xferKey, s => s["PrefsLogs"].Where(r => NoProfile(s, r)).Select(r => new PrefsLog()).ToArray());
+
+        [OperationContract] public void CleanPrefsLogNoProfile(string xferKey) => db.Write(xferKey, s => s.Remove("PrefsLogs", r => NoProfile(s, r)));
+
+        static bool NoRemoteContest(Store s, Rec score) => !s["ContestRemoteInfos"].Any(c => S(c, "ContestID") == S(score, "ContestID"));
+
+        /// <summary>
+        /// Remote-judging scores whose contest has no ContestRemoteInfo any more, one empty
+        /// RemotePictureScore each (the app's WcfJson one declares no members).
+        /// </summary>
+        [OperationContract] public RemotePictureScore[] GetRemotePictureScoreNoContest(string xferKey) => db.Read(xferKey, s =>
+            s["RemotePictureScores"].Where(r => NoRemoteContest(s, r)).Select(r => new RemotePictureScore()).ToArray());
+
+        [OperationContract] public void CleanRemotePictureScoreNoContest(string xferKey) => db.Write(xferKey, s => s.Remove("RemotePictureScores", r => NoRemoteContest(s, r)));
+
         // ---- contests and their pictures (the Contests table holds the app's Contest JSON)
 
         Rec Syncable(Store s, Rec c) => new Rec

@@ -26,7 +26,8 @@ namespace DalbeLia.Tests
     public sealed class ContestServerFixture : IDisposable
     {
         public string Url { get; }
-        readonly string data = Path.Combine(Path.GetTempPath(), "ContestServerTests_" + Guid.NewGuid().ToString("N"));
+        /// <summary>The stand-in's data folder.</summary>
+        public string Data { get; } = Path.Combine(Path.GetTempPath(), "ContestServerTests_" + Guid.NewGuid().ToString("N"));
         readonly Process server;
 
         public ContestServerFixture()
@@ -36,7 +37,7 @@ namespace DalbeLia.Tests
             Url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ContestServer.exe");
-            server = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" {Url} \"{data}\"") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
+            server = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" {Url} \"{Data}\"") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
             // its one line of output says that all three services listen
             string line = server.StandardOutput.ReadLine();
             if (line == null || !line.Contains("listening")) throw new InvalidOperationException("The contest server stand-in did not start: " + line);
@@ -46,7 +47,7 @@ namespace DalbeLia.Tests
         {
             server.StandardInput.WriteLine();
             if (!server.WaitForExit(10000)) server.Kill();
-            Directory.Delete(data, true);
+            Directory.Delete(Data, true);
         }
     }
 
@@ -62,9 +63,9 @@ namespace DalbeLia.Tests
     public class ContestServerTests
     {
         const string Club = "Example Photo Club";
-        readonly string url;
+        readonly string url, data;
 
-        public ContestServerTests(ContestServerFixture server) { url = server.Url; }
+        public ContestServerTests(ContestServerFixture server) { url = server.Url; data = server.Data; }
 
         TempDataFolder Connect()
         {
@@ -274,6 +275,30 @@ namespace DalbeLia.Tests
                 Keystrokes.NetworkKeystroke keystroke = client.getKeystrokes(new Keystrokes.ArrayOfString()).Single();
                 Assert.InRange(keystroke.TimeStampUtcTics, before, DateTime.UtcNow.Ticks);
                 Assert.Empty(client.getKeystrokes(new Keystrokes.ArrayOfString()) ?? new Keystrokes.NetworkKeystroke[0]);
+            }
+        }
+
+        [Fact]
+        public void PictureWithoutItsFileIsListedAndCleaned()
+        {
+            // The calls ServerPictureCheckViewModel makes (its RelayCommand fields need WPF under Mono).
+            using (Connect())
+            using (WcfJsonClient client = ServiceClient.client)
+            {
+                const string contestID = "00000000-0000-4000-8000-0000000000c1"; // the seed's Example Contest
+                byte[] lost = { 1, 2, 3, 4, 5 }, kept = { 6, 7, 8, 9, 10 };
+                // as TransferPicturesToAnotherContestViewModel sends pictures
+                client.SavePicture(XferKey.GenKey(), contestID, Utils.ser.Serialize(new Picture { PictureID = "lost", Title = "Lost" }), lost);
+                client.SavePicture(XferKey.GenKey(), contestID, Utils.ser.Serialize(new Picture { PictureID = "kept", Title = "Kept" }), kept);
+                Assert.Empty(client.GetPictureIDsNoFile(XferKey.GenKey()));
+                File.Delete(Directory.GetFiles(Path.Combine(data, "files"), "*", SearchOption.AllDirectories).Single(f => File.ReadAllBytes(f).SequenceEqual(lost)));
+
+                Assert.Equal(new[] { "lost" }, client.GetPictureIDsNoFile(XferKey.GenKey()));
+                client.CleanPicturesNoFile(XferKey.GenKey());
+                Assert.Empty(client.GetPictureIDsNoFile(XferKey.GenKey()));
+                Assert.Equal(new[] { "kept" }, Read<List<PictureDescription>>(c => c.GetPictureDescriptionsJson(XferKey.GenKey(), Club, contestID)).Select(p => p.PictureID));
+
+                client.DeletePictureOnServer(XferKey.GenKey(), "kept", contestID);
             }
         }
 
