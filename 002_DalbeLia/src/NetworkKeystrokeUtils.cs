@@ -22,6 +22,9 @@ namespace DalbeLia {
         public static void start() {
             if ( !isRunning ) {
                 isRunning = true;
+                // A stop() just before may not have ended the old loop yet; its request must not
+                // end the new one.
+                cancelRequest = false;
                 listenForAllKeystrokes();
             }
         }
