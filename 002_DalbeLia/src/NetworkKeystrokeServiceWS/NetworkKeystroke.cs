@@ -3,7 +3,8 @@
 namespace DalbeLia.NetworkKeystrokeServiceWS {
     
     
-    // Only the member the program reads is declared. Members the server sends that are not
+    // Only the members the program reads are declared: which judge's session sent the keystroke
+    // and which key it was ("0"-"9", "Enter", "Backspace"). Members the server sends that are not
     // declared here are kept in ExtensionData.
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
@@ -15,6 +16,10 @@ namespace DalbeLia.NetworkKeystrokeServiceWS {
         private System.Runtime.Serialization.ExtensionDataObject extensionDataField;
         
         private long TimeStampUtcTicsField;
+        
+        private string SessionIDField;
+        
+        private string KeystrokeField;
         
         [global::System.ComponentModel.BrowsableAttribute(false)]
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData {
@@ -35,6 +40,32 @@ namespace DalbeLia.NetworkKeystrokeServiceWS {
                 if ((this.TimeStampUtcTicsField.Equals(value) != true)) {
                     this.TimeStampUtcTicsField = value;
                     this.RaisePropertyChanged("TimeStampUtcTics");
+                }
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string SessionID {
+            get {
+                return this.SessionIDField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.SessionIDField, value) != true)) {
+                    this.SessionIDField = value;
+                    this.RaisePropertyChanged("SessionID");
+                }
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
+        public string Keystroke {
+            get {
+                return this.KeystrokeField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.KeystrokeField, value) != true)) {
+                    this.KeystrokeField = value;
+                    this.RaisePropertyChanged("Keystroke");
                 }
             }
         }
