@@ -433,8 +433,9 @@ namespace DalbeLia.ViewModel {
 
 		private void setMessage()
 		{
-			// Three states: none done (neutral note, green), all NumKeyboards done (green), some
-			// done (red). Example: NumKeyboards 3 with 2 done shows the red message.
+			// Three states: none done (neutral note, green), all listed pads done (green), some
+			// done (red); ignored pads have left the list. Example: 3 pads with 2 done shows the
+			// red message.
 			var enabledCount = keyPads.Where(k => k.IsEnabled || k.IsIgnored).Count();
 
 			if ( enabledCount == 0)
@@ -442,7 +443,7 @@ namespace DalbeLia.ViewModel {
 				MessageText = "Note that ALL keypads must be either assigned or ignored."; ;
 				MessageTextColor = greenBrush;
 			}
-			else if (enabledCount == NumKeyboards)
+			else if (enabledCount == keyPads.Count)
 			{
 				MessageText = "Keypads are set up."; ;
 				MessageTextColor = greenBrush;
