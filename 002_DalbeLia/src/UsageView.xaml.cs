@@ -76,7 +76,7 @@ namespace DalbeLia
         private void doShow(object sender, RoutedEventArgs e)
         {
             DateTime start = startDate.Date;
-            DateTime end = endDate.Date.AddDays(1).AddTicks(-1);
+            DateTime end = endDate.Date;
             string org = selectedOrgName ?? string.Empty;
             switch (selectedViewName)
             {

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using DalbeLia.Model;
 using DalbeLia.ViewModel;
@@ -35,6 +36,30 @@ namespace DalbeLia.Tests
                 Assert.Equal("pw", ds.GetAppData().Password);
                 Assert.Equal("Spring", ds.GetContestsFromCache().Single().ContestName);
                 Assert.Contains("Ann Lee", vm.WindowTitle);
+            }
+        }
+
+        [Fact]
+        public void TheMenuShowsTheAdminPagesOnlyToTheProfilesTheyAreFor()
+        {
+            using (new TempDataFolder())
+            {
+                IDataService ds = DataService.ds;
+                ds.GetPrefs().WebServiceURL = ServerDownTests.UnusedLocalUrl();
+                ds.GetUserProfilesFromDisk().Add(new UserProfile { UserProfileID = "u1", Email = "ann@club.example", Password = "pw", OrgName = "Club" });
+                ds.GetUserProfilesFromDisk().Add(new UserProfile { UserProfileID = "u2", Email = "root@club.example", Password = "pw", OrgName = "Club", GlobalAdmin = true });
+                var vm = new WinMainViewModel();
+                Func<string[]> pages = () => vm.Menu.SelectMany(g => g.Entries).Select(e => e.PageName).ToArray();
+
+                Assert.True(vm.login("ann@club.example", "pw"));
+                Assert.Contains("ContestsView", pages());
+                Assert.DoesNotContain("EditOrgsView", pages());
+                Assert.DoesNotContain("OnlineRenewalsLogView", pages());
+
+                Assert.True(vm.login("root@club.example", "pw"));
+                Assert.Contains("EditOrgsView", pages());
+                Assert.Contains("OnlineRenewalsLogView", pages());
+                Messenger.Default.Unregister(vm);
             }
         }
 

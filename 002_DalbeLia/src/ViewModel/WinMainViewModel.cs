@@ -60,13 +60,29 @@ namespace DalbeLia.ViewModel
             "RemoteJudgingAdmin", "Remote Judging", "SaveMultipleContestsAsPackages", "Save Contests as Packages"
         };
 
-        public List<MenuGroup> Menu { get; private set; }
-
-        public WinMainViewModel()
+        /// <summary>
+        /// Pages of the menu that only a global admin gets.
+        /// </summary>
+        static readonly string[] globalAdminPages =
         {
-            dataService = DataService.ds;
+            "EditOrgsView", "ApplicationConstantsView", "ServerTimeInfoCheckView", "ServerPictureCheckView",
+            "DataTableRowCountsView", "LogDataCleanup", "ErrorLogView", "RemoteContestsReport"
+        };
 
-            Menu = new List<MenuGroup>
+        /// <summary>
+        /// Whether the menu shows the page to the profile: Online Renewals to those that may view
+        /// the renewal log, the global admin pages to global admins, every other page to anyone.
+        /// </summary>
+        static bool isFor(string pageName, UserProfile profile)
+        {
+            if (profile.GlobalAdmin) return true;
+            if (pageName == "OnlineRenewalsLogView") return profile.CanViewRenewalLog;
+            return !globalAdminPages.Contains(pageName);
+        }
+
+        static List<MenuGroup> allMenuGroups()
+        {
+            return new List<MenuGroup>
             {
                 group("Contests", "ContestsView", "Contests", "EndOfSeasonContestView", "End of Season Contest"),
                 group("Reports", "SelectedContestsReport", "Selected Contests", "ContestsOnSingleDateView", "Contests on a Date",
@@ -86,9 +102,27 @@ namespace DalbeLia.ViewModel
                 group("Logs", "ActivityLogView", "Activity Log", "ErrorLogView", "Error Log", "OnlineRenewalsLogView", "Online Renewals",
                     "UsageView", "Usage", "LogDataCleanup", "Log Cleanup", "PicsSubmittedByDifferentUserView", "Pictures Submitted by Another User"),
             };
+        }
+
+        public const string MenuPropertyName = "Menu";
+        private List<MenuGroup> _Menu = new List<MenuGroup>();
+        /// <summary>
+        /// The menu of the logged-in profile, set at login.
+        /// </summary>
+        public List<MenuGroup> Menu { get { return _Menu; } private set { Set(MenuPropertyName, ref _Menu, value); } }
+
+        /// <summary>
+        /// The preferences, whose server the login panel chooses.
+        /// </summary>
+        public Prefs Prefs { get { return dataService.GetPrefs(); } }
+
+        public WinMainViewModel()
+        {
+            dataService = DataService.ds;
+
             if (PageTitles.getTitle("ContestsView") == null)
             {
-                foreach (var entry in Menu.SelectMany(g => g.Entries)) PageTitles.Add(entry.PageName, entry.Title);
+                foreach (var entry in allMenuGroups().SelectMany(g => g.Entries)) PageTitles.Add(entry.PageName, entry.Title);
                 PageTitles.Add("ClubGalleryInfoViewSSL", "Club Gallery Widget");
                 for (int i = 0; i < contestPageTitles.Length; i += 2) PageTitles.Add(contestPageTitles[i], contestPageTitles[i + 1]);
             }
@@ -104,12 +138,13 @@ namespace DalbeLia.ViewModel
                 IsBusy = busyCount > 0;
             });
             Messenger.Default.Register<StatusMessage>(this, msg => StatusText = msg.Message);
-            Messenger.Default.Register<ProgressBarMessage>(this, msg =>
+            // Pages send progress from their background workers; the window shows it on the UI thread.
+            Messenger.Default.Register<ProgressBarMessage>(this, msg => DispatcherHelper.CheckBeginInvokeOnUI(() =>
             {
                 ProgressMaximum = msg.Maximum - msg.Minimum;
                 ProgressValue = msg.Value - msg.Minimum;
                 Messenger.Default.Send(new TaskbarItemInfoMessage(ProgressValue, ProgressMaximum));
-            });
+            }));
             Messenger.Default.Register<Exception>(this, ex => DispatcherHelper.UIDispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => showException(ex))));
             Messenger.Default.Register<PageNameMessage>(this, msg =>
             {
@@ -316,6 +351,7 @@ namespace DalbeLia.ViewModel
 
             dataService.CurrentOrg = diskOrgs.FirstOrDefault(o => o.OrgName == profile.OrgName);
             dataService.CurrentUserProfile = profile;
+            Menu = allMenuGroups().Select(g => new MenuGroup { Header = g.Header, Entries = g.Entries.Where(e => isFor(e.PageName, profile)).ToList() }).ToList();
             if (serverReached)
             {
                 dataService.UpdateLastLogin(profile.UserProfileID);
