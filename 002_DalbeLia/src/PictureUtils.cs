@@ -24,9 +24,13 @@ namespace DalbeLia
             return bi;
         }
 
+        /// <summary>
+        /// The picture's jpg, or null when it has none yet.
+        /// </summary>
         public static BitmapImage getBitMapImage(string contestID, string pictureID)
         {
-            return getBitMapImage(Utils.PicturePathJpg(contestID, pictureID));
+            string filePath = Utils.PicturePathJpg(contestID, pictureID);
+            return File.Exists(filePath) ? getBitMapImage(filePath) : null;
         }
     }
 }

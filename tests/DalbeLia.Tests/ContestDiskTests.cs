@@ -44,6 +44,20 @@ namespace DalbeLia.Tests
             }
         }
 
+        // End of season, a loaded package and the Pictures page write pictures without Contest.json.
+        [Fact]
+        public void AContestReadBackListsThePicturesInItsFolder()
+        {
+            using (new TempDataFolder())
+            {
+                Contest.SaveContestToDisk(new Contest { ContestID = "c1", ContestName = "Spring", PictureIDs = "p2|gone" });
+                Picture.SavePictureToDisk(new Picture { PictureID = "p1" }, "c1", new byte[] { 1 });
+                Picture.SavePictureToDisk(new Picture { PictureID = "p2" }, "c1");
+
+                Assert.Equal("p2|p1", Contest.ReadContestFromDisk("c1").PictureIDs);
+            }
+        }
+
         [Fact]
         public void ValidateContestNamesTheFirstProblem()
         {

@@ -44,12 +44,29 @@ namespace DalbeLia.Tests
 
             passes.Award = new Award { AwardName = "Gold", AwardValue = 1 };
             Assert.Equal("Gold", passes.ToShortString());
-            Assert.Equal("Gold (7, 8.5)", passes.ToLongString());
+            Assert.Equal("Gold", passes.ToLongString());
             Assert.Equal("7, 8.5", passes.ToNumericString());
 
             var disqualified = new Score { IsDisqualified = true };
             Assert.Equal("Disqualified", disqualified.ToShortString());
             Assert.Equal("Disqualified", disqualified.ToNumericString());
+        }
+
+        // End of season lists the scores told apart by ToString and copies the pictures whose
+        // ToLongString is ticked.
+        [Fact]
+        public void PicturesWithOneAwardAndOtherPassScoresAreInTheTickedAwardsGroup()
+        {
+            var gold = new Award { AwardName = "Gold", AwardValue = 1 };
+            var pictures = new[] { Scored(9), Scored(7, 8), Scored(9) };
+            pictures[0].Award = gold;
+            pictures[1].Award = gold;
+
+            var listed = pictures.GroupBy(s => s.ToString()).Select(g => g.First()).ToList();
+            var ticked = listed.Where(s => s.Award.AwardName.Length != 0).Select(s => s.ToLongString()).ToList();
+
+            Assert.Equal(2, listed.Count);
+            Assert.Equal(2, pictures.Count(s => ticked.Contains(s.ToLongString())));
         }
     }
 }

@@ -91,7 +91,6 @@ namespace DalbeLia.Tests
             rule.ApplyTo(score);
             Assert.True(score.IsDisqualified);
             Assert.Equal(new[] { 7.0 }, score.Scores);
-            Assert.Equal("Disqualified (7)", score.ToLongString());
 
             // D again takes it back and the judges' score returns.
             rule.ToggleDisqualified();
@@ -101,14 +100,14 @@ namespace DalbeLia.Tests
             Assert.Equal(new[] { 7.0, 8.0 }, score.Scores);
             Assert.Equal("Gold", score.Award.AwardName);
             Assert.Equal(1, score.Award.AwardValue);
-            Assert.Equal("Gold (7, 8)", score.ToLongString());
 
             // Disqualifying in a rescored pass drops that pass's score.
             var rescored = Scored(7, 8);
             var dq = Rule(rescored, 1, "Average", false);
             dq.ToggleDisqualified();
             dq.ApplyTo(rescored);
-            Assert.Equal("Disqualified (7)", rescored.ToLongString());
+            Assert.True(rescored.IsDisqualified);
+            Assert.Equal(new[] { 7.0 }, rescored.Scores);
         }
 
         [Fact]

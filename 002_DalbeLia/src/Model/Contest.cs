@@ -35,6 +35,14 @@ namespace DalbeLia.Model
         [ScriptIgnore]
         public DateTime ContestDate { get { return Utils.DateNumberToDate(ContestDateNumber); } }
 
+        /// <summary>
+        /// The name and date, as lists without a template show a contest.
+        /// </summary>
+        public override string ToString()
+        {
+            return ContestName + " (" + ContestDate.ToShortDateString() + ")";
+        }
+
         public const string FinalEntryDateNumberPropertyName = "FinalEntryDateNumber";
         private int _FinalEntryDateNumber = Utils.DateToDateNumber(DateTime.Today);
         public int FinalEntryDateNumber { get { return _FinalEntryDateNumber; } set { Set(FinalEntryDateNumberPropertyName, ref _FinalEntryDateNumber, value); } }
@@ -131,11 +139,18 @@ namespace DalbeLia.Model
         public bool AutoShrinkOversizePicturesOnUpload { get { return _AutoShrinkOversizePicturesOnUpload; } set { Set(AutoShrinkOversizePicturesOnUploadPropertyName, ref _AutoShrinkOversizePicturesOnUpload, value); } }
 
         /// <summary>
-        /// The contest as saved, or null when there is none.
+        /// The contest as saved, or null when there is none. Its PictureIDs are those of the
+        /// pictures in its Pictures folder, saved ones first in their order, since pictures are
+        /// written there without Contest.json.
         /// </summary>
         public static Contest ReadContestFromDisk(string contestID)
         {
-            return Utils.DeserializeFile<Contest>(Utils.ContestFilePath(contestID));
+            Contest contest = Utils.DeserializeFile<Contest>(Utils.ContestFilePath(contestID));
+            if (contest == null) return null;
+            string folder = Utils.ContestPicturesFolderPath(contestID);
+            var ids = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.json").Select(Path.GetFileNameWithoutExtension).ToList() : new List<string>();
+            contest.PictureIDs = Utils.StringCollectionToString(Utils.StringToCollection(contest.PictureIDs).Intersect(ids).Union(ids));
+            return contest;
         }
 
         public static void SaveContestToDisk(Contest contest)

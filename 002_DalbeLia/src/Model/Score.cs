@@ -44,21 +44,22 @@ namespace DalbeLia.Model
         }
 
         /// <summary>
-        /// Everything the score holds, so two scores give the same text only when they are equal,
-        /// e.g. "First Place (8, 9.5)".
+        /// The award or score a picture is grouped by: "None", "Disqualified", the award name
+        /// whatever the pass scores, or the pass scores, e.g. "8, 9.5".
         /// </summary>
         public string ToLongString()
         {
             if (isUnscored) return "None";
-            string numbers = Scores != null && Scores.Count > 0 ? string.Join(", ", Scores.Select(format)) : string.Empty;
-            string head = IsDisqualified ? "Disqualified" : hasAward ? Award.AwardName : string.Empty;
-            if (head.Length == 0) return numbers;
-            return numbers.Length == 0 ? head : head + " (" + numbers + ")";
+            if (IsDisqualified) return "Disqualified";
+            return hasAward ? Award.AwardName : string.Join(", ", Scores.Select(format));
         }
 
+        /// <summary>
+        /// The same text as ToLongString, so lists of scores told apart by either agree.
+        /// </summary>
         public override string ToString()
         {
-            return ToShortString();
+            return ToLongString();
         }
 
         int rank { get { return hasAward ? 0 : IsDisqualified ? 2 : isUnscored ? 3 : 1; } }

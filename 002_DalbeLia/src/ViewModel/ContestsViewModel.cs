@@ -39,6 +39,13 @@ namespace DalbeLia.ViewModel
                 if (msg == "CurrentContest Cleared") SelectedContest = null;
             });
             Messenger.Default.Register<ContestGoToPageMessage>(this, msg => showPage(msg.PageName, msg.PageDepth));
+            Messenger.Default.Register<CurrentContestChangedMessage>(this, msg => SelectedContest = dataService.CurrentContest);
+            // The packages page filters the same default view with its search, so the list's own
+            // filter is set again whenever the contests page is shown.
+            Messenger.Default.Register<PageNameMessage>(this, msg =>
+            {
+                if (msg.PageName == "ContestsView" && _Contests != null) _Contests.Filter = o => isVisible(o as Contest);
+            });
         }
 
         #region Observables
@@ -120,20 +127,6 @@ namespace DalbeLia.ViewModel
         public ICommand GoToContestPageCommand
         {
             get { return _GoToContestPageCommand ?? (_GoToContestPageCommand = new RelayCommand<string>(p => Messenger.Default.Send(new ContestGoToPageMessage(p, PageDepthEnum.SecondLevel)))); }
-        }
-
-        private ICommand _NewContestCommand;
-        public ICommand NewContestCommand
-        {
-            get
-            {
-                return _NewContestCommand ?? (_NewContestCommand = new RelayCommand(() =>
-                {
-                    showPage("ContestInfoView", PageDepthEnum.SecondLevel);
-                    var contestInfo = PageContent != null ? PageContent.DataContext as ContestInfoViewModel : null;
-                    if (contestInfo != null) contestInfo.NewContestCommand.Execute(null);
-                }));
-            }
         }
 
         private ICommand _FindContestByDateCommand;

@@ -57,7 +57,7 @@ namespace DalbeLia.ViewModel
             "ContestInfoView", "Contest Info", "ContestPicturesView", "Contest Pictures", "ScoreContestView", "Score Contest",
             "ReviewContestView", "Review Contest", "ContestReportView", "Contest Report", "ContestWithThumbsReport", "Contest Report with Thumbnails",
             "ContestAwardCertificatesView", "Award Certificates", "ManageClubGalleryView", "Club Gallery", "TransferPicturesToAnotherContestView", "Transfer Pictures",
-            "RemoteJudgingAdmin", "Remote Judging", "SaveMultipleContestsAsPackages", "Save Contests as Packages"
+            "RemoteJudgingAdmin", "Remote Judging"
         };
 
         /// <summary>
@@ -84,7 +84,8 @@ namespace DalbeLia.ViewModel
         {
             return new List<MenuGroup>
             {
-                group("Contests", "ContestsView", "Contests", "EndOfSeasonContestView", "End of Season Contest"),
+                group("Contests", "ContestsView", "Contests", "EndOfSeasonContestView", "End of Season Contest",
+                    "SaveMultipleContestsAsPackages", "Save Contests as Packages"),
                 group("Reports", "SelectedContestsReport", "Selected Contests", "ContestsOnSingleDateView", "Contests on a Date",
                     "PicturesByPhotographerReportView", "Pictures by Photographer", "AllContestsSummaryReportView", "All Contests Summary",
                     "PhotographerListView", "Photographers", "PhotographersByClassView", "Photographers by Class", "ViewPicturesByPhotographer", "View Pictures by Photographer"),
@@ -150,6 +151,9 @@ namespace DalbeLia.ViewModel
             {
                 if (msg.PageDepth != PageDepthEnum.TopLevel) return;
                 foreach (var entry in Menu.SelectMany(g => g.Entries)) entry.IsSelected = entry.PageName == msg.PageName;
+                // A page that goes to a top-level page through Nav itself (the packages page's
+                // Cancel, a loaded package) has it shown here.
+                if (!navigating && (CurrentPage == null || CurrentPage.GetType().Name != msg.PageName)) goToPage(msg.PageName);
             });
             Messenger.Default.Register<PageTitleMessage>(this, msg =>
             {
@@ -418,9 +422,13 @@ namespace DalbeLia.ViewModel
             { }
         }
 
+        bool navigating = false;
+
         void goToPage(string pageName)
         {
+            navigating = true;
             var page = Nav.goToPage(pageName, PageDepthEnum.TopLevel);
+            navigating = false;
             if (page != null) CurrentPage = page;
         }
 
