@@ -47,6 +47,7 @@ namespace ContestServer
         {
             Rec j = ToRec(judge);
             j.Remove("assignedToContest");
+            j["FullName"] = (judge.FirstName + " " + judge.LastName).Trim();
             s["Judges"].RemoveAll(r => Same(S(r, "Email"), judge.Email));
             s["Judges"].Add(j);
         });

@@ -35,8 +35,13 @@ namespace ContestServer
 
         [OperationContract] public void SaveOrg(string xferKey, string orgJson) => db.Write(xferKey, s => s.Upsert("Orgs", Parse(orgJson), "OrgName"));
 
-        /// <summary>The org name comes JSON-serialized.</summary>
-        [OperationContract] public void DeleteOrg(string xferKey, string orgNameJson) => db.Write(xferKey, s => s.Remove("Orgs", r => S(r, "OrgName") == Json.Deserialize<string>(orgNameJson)));
+        /// <summary>The org name comes JSON-serialized; the org's user profiles go with it.</summary>
+        [OperationContract]
+        public void DeleteOrg(string xferKey, string orgNameJson) => db.Write(xferKey, s =>
+        {
+            string orgName = Json.Deserialize<string>(orgNameJson);
+            foreach (string table in new[] { "Orgs", "UserProfiles" }) s.Remove(table, r => S(r, "OrgName") == orgName);
+        });
 
         [OperationContract] public string GetPhotographerClasses(string xferKey) => db.Read(xferKey, s => J(s["PhotographerClasses"]));
 
@@ -135,8 +140,9 @@ namespace ContestServer
 
         [OperationContract] public Tuple<string, int>[] GetDataTableRowCounts(string xferKey) => db.Read(xferKey, s => s.Tables.Select(t => Tuple.Create(t.Key, t.Value.Count)).ToArray());
 
+        /// <summary>Every log table; an empty one gives now as its earliest date.</summary>
         [OperationContract] public LogDataInfo[] getLogDataInfos(string xferKey) => db.Read(xferKey, s =>
-            Logs.Keys.Where(t => s[t].Count > 0).Select(t => new LogDataInfo { tableName = t, earliestDateUTC = s.Oldest(t) }).ToArray());
+            Logs.Keys.Select(t => new LogDataInfo { tableName = t, earliestDateUTC = s.Oldest(t) }).ToArray());
 
         [OperationContract]
         public string deleteLogDataInfo(string xferKey, DateTime dateToDelete, string[] tableNames) => db.Write(xferKey, s =>
@@ -434,7 +440,9 @@ namespace ContestServer
 
         [OperationContract] public void DeletePageUsageLogsBeforeDate(string xferKey, DateTime DeleteBeforeDate) => DeleteBefore(xferKey, "PageUsageLogs", DeleteBeforeDate);
 
-        [OperationContract] public void DeletePageUsageLogsByPageName(string xferKey, string pageName) => db.Write(xferKey, s => s.Remove("PageUsageLogs", r => S(r, "PageName") == pageName));
+        /// <summary>PageUsageLogView sends the name with a trailing "View" stripped: entries named with it go too.</summary>
+        [OperationContract] public void DeletePageUsageLogsByPageName(string xferKey, string pageName) => db.Write(xferKey, s =>
+            s.Remove("PageUsageLogs", r => S(r, "PageName") == pageName || S(r, "PageName") == pageName + "View"));
 
         string LogJson(string xferKey, string table, DateTime start, DateTime end) => db.Read(xferKey, s => J(s.LogRange(table, start, end)));
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Diagnostics;
@@ -8,12 +9,14 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.ServiceModel;
 using System.ServiceModel.Configuration;
 using System.Threading;
 using DalbeLia.Model;
 using DalbeLia.WcfJson;
 using DalbeLia.WsJudging;
+using GalaSoft.MvvmLight.Messaging;
 using Xunit;
 using Keystrokes = DalbeLia.NetworkKeystrokeServiceWS;
 
@@ -264,17 +267,33 @@ namespace DalbeLia.Tests
         [Fact]
         public void NetworkKeystrokeIsQueuedThenRead()
         {
-            // Mono cannot make a client from an App.config endpoint name here (it scans DalbeLia.exe's
-            // types, which need WPF), so the client gets that endpoint's path at the stand-in's address.
+            // NetworkKeystrokeUtils makes its client from App.config's endpoint, whose contract
+            // name Mono looks up by scanning DalbeLia.exe's types, which need WPF: the contract is
+            // put in Mono's cache of named contracts first, and the endpoint at the stand-in.
             var endpoint = ((ClientSection)ConfigurationManager.GetSection("system.serviceModel/client")).Endpoints.Cast<ChannelEndpointElement>().Single(e => e.Name == "NetworkKeystrokeServiceSoap");
-            using (var client = new Keystrokes.NetworkKeystrokeServiceSoapClient(new BasicHttpBinding(), new EndpointAddress(url + endpoint.Address.AbsolutePath)))
+            endpoint.Address = new Uri(url + endpoint.Address.AbsolutePath);
+            Type named = typeof(ClientSection).Assembly.GetType("System.ServiceModel.Configuration.NamedConfigType");
+            object contract = Activator.CreateInstance(named);
+            named.GetProperty("Name").SetValue(contract, endpoint.Contract);
+            named.GetProperty("Category").SetValue(contract, Enum.ToObject(named.GetProperty("Category").PropertyType, 1)); // Contract
+            named.GetProperty("Type").SetValue(contract, typeof(Keystrokes.NetworkKeystrokeServiceSoap));
+            ((IList)typeof(ClientSection).Assembly.GetType("System.ServiceModel.Configuration.ConfigUtil").GetField("cached_named_config_types", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Add(contract);
+
+            using (Connect())
             {
+                var arrived = new List<Keystrokes.NetworkKeystroke>();
+                Messenger.Default.Register<NetworkKeystrokeMessage>(this, m => { lock (arrived) arrived.Add(m.keystroke); });
                 long before = DateTime.UtcNow.Ticks;
-                ((Keystrokes.NetworkKeystrokeServiceSoap)client).setKeystroke(new Keystrokes.setKeystrokeRequest(new Keystrokes.setKeystrokeRequestBody()));
-                // as NetworkKeystrokeUtils polls
-                Keystrokes.NetworkKeystroke keystroke = client.getKeystrokes(new Keystrokes.ArrayOfString()).Single();
+                // as a network keypad sends a key
+                new ChannelFactory<ContestServer.IKeystrokeService>(new BasicHttpBinding(), new EndpointAddress(endpoint.Address)).CreateChannel()
+                    .setKeystroke(new ContestServer.KeypadKeystrokeRequest { sessionID = "pad-7", keystroke = "Enter" });
+                NetworkKeystrokeUtils.start();
+                try { WaitFor(() => { lock (arrived) return arrived.Count > 0; }); }
+                finally { NetworkKeystrokeUtils.stop(); Messenger.Default.Unregister<NetworkKeystrokeMessage>(this); }
+
+                Keystrokes.NetworkKeystroke keystroke = arrived.Single();
+                Assert.Equal(new[] { "pad-7", "Enter" }, new[] { keystroke.SessionID, keystroke.Keystroke });
                 Assert.InRange(keystroke.TimeStampUtcTics, before, DateTime.UtcNow.Ticks);
-                Assert.Empty(client.getKeystrokes(new Keystrokes.ArrayOfString()) ?? new Keystrokes.NetworkKeystroke[0]);
             }
         }
 
