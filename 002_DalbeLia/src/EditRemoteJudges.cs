@@ -173,7 +173,7 @@ namespace DalbeLia
 			tmpJudge.FirstName = tmpJudge.FirstName.Trim ();
 			tmpJudge.LastName = tmpJudge.LastName.Trim ();
 
-			var similarEmail = allJudgesThisOrg.Where (j => j.Email.ToLower () == tmpJudge.Email.ToLower ()).FirstOrDefault ();
+			var similarEmail = allJudgesThisOrg.Where (j => j != selectedJudge && j.Email.ToLower () == tmpJudge.Email.ToLower ()).FirstOrDefault ();
 
 			if (similarEmail != null) {
 				errorText = "You already have a judge with this email";
