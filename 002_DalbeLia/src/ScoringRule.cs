@@ -55,7 +55,6 @@ namespace DalbeLia
         public bool IsDisqualified { get; private set; }
         public string AwardName { get; private set; }
         public int AwardValue { get; private set; }
-        public IReadOnlyList<JudgeEntry> Entries { get { return entries; } }
 
         /// <summary>
         /// A negative passNumber (ScoreContestViewModel gives one when it rescores a group with no

@@ -247,13 +247,6 @@ namespace ContestServer
         [OperationContract] public string GetSyncableContestInfosAccptingPictureTransfersJson(string xferKey, string OrgName, bool GlobalAdmin) => db.Read(xferKey, s =>
             J(s["Contests"].Where(c => GlobalAdmin || S(c, "OrgNamesWhoseAdminsCanTransfer").Split('|').Select(o => o.Trim()).Contains(OrgName)).Select(c => Syncable(s, c))));
 
-        [OperationContract] public string GetContestPictureInfosJson(string xferKey, string orgName) => db.Read(xferKey, s =>
-            J(s["Contests"].Where(c => OfOrg(c, orgName)).Select(c => new Rec
-            {
-                ["ContestID"] = S(c, "ContestID"), ["ContestName"] = S(c, "ContestName"), ["OrgName"] = S(c, "OrgName"),
-                ["PictureInfos"] = s["Pictures"].Where(p => S(p, "ContestID") == S(c, "ContestID")).Select(p => new Rec { ["PictureID"] = S(p, "PictureID"), ["FileSize"] = L(p, "FileSize") }).ToArray(),
-            })));
-
         [OperationContract] public string GetPictureDescriptionsJson(string xferKey, string orgName, string serverContestID) => db.Read(xferKey, s =>
             J(s["Pictures"].Where(p => S(p, "ContestID") == serverContestID).Select(p => new Rec
             {

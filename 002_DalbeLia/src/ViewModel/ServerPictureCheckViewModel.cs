@@ -15,8 +15,7 @@ namespace DalbeLia.ViewModel
     /// <summary>
     /// Checks the server's pictures, files and logs for entries that have lost their counterpart
     /// (a picture with no contest, a file with no database row, a row with no file, ...), lists
-    /// each kind and cleans it on the server. Also lists the contest picture infos of an
-    /// organization and flags the contests that have an empty picture file.
+    /// each kind and cleans it on the server.
     /// Every server call runs on a BackgroundWorker while the UI shows as busy; an error is
     /// reported through the Messenger and leaves the list as it was.
     /// </summary>
@@ -268,94 +267,6 @@ namespace DalbeLia.ViewModel
             }
         }
 
-        public const string OrgNamesPropertyName = "OrgNames";
-        private ObservableCollection<string> _OrgNames = null;
-        /// <summary>
-        /// The organizations whose contest picture infos can be listed: all for a global administrator, else the user's own.
-        /// </summary>
-        public ObservableCollection<string> OrgNames
-        {
-            get
-            {
-                return _OrgNames;
-            }
-
-            set
-            {
-                if (_OrgNames == value)
-                    return;
-                RaisePropertyChanging(OrgNamesPropertyName);
-                _OrgNames = value;
-                RaisePropertyChanged(OrgNamesPropertyName);
-            }
-        }
-
-        public const string SelectedOrgNamePropertyName = "SelectedOrgName";
-        private string _SelectedOrgName = string.Empty;
-        /// <summary>
-        /// The organization whose contest picture infos are listed.
-        /// </summary>
-        public string SelectedOrgName
-        {
-            get
-            {
-                return _SelectedOrgName;
-            }
-
-            set
-            {
-                if (_SelectedOrgName == value)
-                    return;
-                RaisePropertyChanging(SelectedOrgNamePropertyName);
-                _SelectedOrgName = value;
-                RaisePropertyChanged(SelectedOrgNamePropertyName);
-            }
-        }
-
-        public const string ContestPictureInfosPropertyName = "ContestPictureInfos";
-        private ObservableCollection<ContestPictureInfo> _ContestPictureInfos = null;
-        /// <summary>
-        /// The contest picture infos of SelectedOrgName, from IDataService.GetContestPictureInfosFromServer. Null until listed.
-        /// </summary>
-        public ObservableCollection<ContestPictureInfo> ContestPictureInfos
-        {
-            get
-            {
-                return _ContestPictureInfos;
-            }
-
-            set
-            {
-                if (_ContestPictureInfos == value)
-                    return;
-                RaisePropertyChanging(ContestPictureInfosPropertyName);
-                _ContestPictureInfos = value;
-                RaisePropertyChanged(ContestPictureInfosPropertyName);
-            }
-        }
-
-        public const string EmptyPictureFileCountPropertyName = "EmptyPictureFileCount";
-        private int _EmptyPictureFileCount = 0;
-        /// <summary>
-        /// How many of ContestPictureInfos have HaveEmptyPictureFile set.
-        /// </summary>
-        public int EmptyPictureFileCount
-        {
-            get
-            {
-                return _EmptyPictureFileCount;
-            }
-
-            set
-            {
-                if (_EmptyPictureFileCount == value)
-                    return;
-                RaisePropertyChanging(EmptyPictureFileCountPropertyName);
-                _EmptyPictureFileCount = value;
-                RaisePropertyChanged(EmptyPictureFileCountPropertyName);
-            }
-        }
-
         #endregion
 
         public ServerPictureCheckViewModel()
@@ -363,14 +274,6 @@ namespace DalbeLia.ViewModel
             dataService = DataService.ds;
             UserProfile up = dataService.CurrentUserProfile;
             isGlobalAdmin = up != null && up.GlobalAdmin;
-            if (isGlobalAdmin)
-                OrgNames = new ObservableCollection<string>(dataService.GetOrgsFromDisk().OrderBy(oo => oo.OrgName).Select(oo => oo.OrgName));
-            else
-                OrgNames = new ObservableCollection<string>(up == null ? new string[0] : new[] { up.OrgName });
-            if (dataService.CurrentOrg != null)
-                SelectedOrgName = dataService.CurrentOrg.OrgName;
-            else if (up != null)
-                SelectedOrgName = up.OrgName;
         }
 
         #region Commands
@@ -645,36 +548,6 @@ namespace DalbeLia.ViewModel
             }
         }
 
-        private RelayCommand _ListContestPictureInfosCommand;
-        /// <summary>
-        /// Lists the contest picture infos of SelectedOrgName.
-        /// </summary>
-        public RelayCommand ListContestPictureInfosCommand
-        {
-            get
-            {
-                return _ListContestPictureInfosCommand
-                    ?? (_ListContestPictureInfosCommand = new RelayCommand(
-                    () => listContestPictureInfos(),
-                    () => !isUpdating && !string.IsNullOrEmpty(SelectedOrgName)));
-            }
-        }
-
-        private RelayCommand _ListAllCommand;
-        /// <summary>
-        /// Lists every kind above, one after the other, in a single server session.
-        /// </summary>
-        public RelayCommand ListAllCommand
-        {
-            get
-            {
-                return _ListAllCommand
-                    ?? (_ListAllCommand = new RelayCommand(
-                    () => listAll(),
-                    () => !isUpdating));
-            }
-        }
-
         #endregion
 
         #region Server calls
@@ -902,52 +775,6 @@ namespace DalbeLia.ViewModel
                 }
                 return null;
             }, r => listRemotePictureScoresNoContest());
-        }
-
-        private void listContestPictureInfos()
-        {
-            string orgName = SelectedOrgName;
-            runOnServer("Fetching contest picture infos", () => dataService.GetContestPictureInfosFromServer(orgName), r =>
-            {
-                ContestPictureInfos = (ObservableCollection<ContestPictureInfo>)r ?? new ObservableCollection<ContestPictureInfo>();
-                EmptyPictureFileCount = ContestPictureInfos.Count(cpi => cpi.HaveEmptyPictureFile);
-            });
-        }
-
-        /// <summary>
-        /// One worker, one client; the results come back in an array in the order of the kinds.
-        /// </summary>
-        private void listAll()
-        {
-            runOnServer("Fetching data from server", () =>
-            {
-                using (var client = ServiceClient.client)
-                {
-                    return new object[] {
-                        client.GetPictureIDsNoContest(XferKey.GenKey()),
-                        client.GetContestFileIDsNoDb(XferKey.GenKey()),
-                        client.GetPictureIDsNoFile(XferKey.GenKey()),
-                        client.GetPictureFilesNoDb(XferKey.GenKey()),
-                        client.GetClubPictureIDsNoDbEntry(XferKey.GenKey()),
-                        client.GetClubPicturesNoFile(XferKey.GenKey()),
-                        client.GetResizedPictures(XferKey.GenKey()),
-                        client.GetPrefsLogNoProfile(XferKey.GenKey()),
-                        client.GetRemotePictureScoreNoContest(XferKey.GenKey())
-                    };
-                }
-            }, r =>
-            {
-                object[] res = (object[])r;
-                PictureIDsNoContest = new ObservableCollection<string>((string[])res[0] ?? new string[0]);
-                ContestFileIDsNoDb = new ObservableCollection<string>((string[])res[1] ?? new string[0]);
-                PictureIDsNoFile = new ObservableCollection<string>((string[])res[2] ?? new string[0]);
-                PictureFilesNoDb = new ObservableCollection<string>((string[])res[3] ?? new string[0]);
-                ClubPictureIDsNoDbEntry = new ObservableCollection<string>((string[])res[4] ?? new string[0]);
-                ClubPicturesNoFile = new ObservableCollection<string>((string[])res[5] ?? new string[0]);
-                ResizedPictures = new ObservableCollection<string>((string[])res[6] ?? new string[0]);
-                PrefsLogsNoProfile = new ObservableCollection<PrefsLog>((PrefsLog[])res[7] ?? new PrefsLog[0]);
-                RemotePictureScoresNoContest = new ObservableCollection<RemotePictureScore>((RemotePictureScore[])res[8] ?? new RemotePictureScore[0]);
-            });
         }
 
         /// <summary>

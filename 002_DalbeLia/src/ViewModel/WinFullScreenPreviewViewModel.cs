@@ -53,28 +53,6 @@ namespace DalbeLia.ViewModel
             }
         }
 
-        public const string CurrentPicturePropertyName = "CurrentPicture";
-        private Picture _CurrentPicture = null;
-        /// <summary>
-        /// The current item of PicturesView; null when there is none.
-        /// </summary>
-        public Picture CurrentPicture
-        {
-            get
-            {
-                return _CurrentPicture;
-            }
-
-            private set
-            {
-                if (_CurrentPicture == value)
-                    return;
-                RaisePropertyChanging(CurrentPicturePropertyName);
-                _CurrentPicture = value;
-                RaisePropertyChanged(CurrentPicturePropertyName);
-            }
-        }
-
         public const string CurrentPicturePathPropertyName = "CurrentPicturePath";
         private string _CurrentPicturePath = null;
         /// <summary>
@@ -202,7 +180,6 @@ namespace DalbeLia.ViewModel
         private void showCurrentPicture()
         {
             Picture picture = (PicturesView == null) ? null : PicturesView.CurrentItem as Picture;
-            CurrentPicture = picture;
             CurrentPicturePath = picturePath(picture);
 
             BitmapImage image = null;
