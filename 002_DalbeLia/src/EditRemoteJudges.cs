@@ -157,6 +157,8 @@ namespace DalbeLia
 
 		private void doNew (object sender, ExecutedRoutedEventArgs e)
 		{
+			// A new judge is no longer the selected one, which the duplicate e-mail check leaves out.
+			selectedJudge = null;
 			tmpJudge = new Judge () {
 				Email = string.Empty, FirstName = string.Empty, LastName = string.Empty, Phone = string.Empty, CellPhone = string.Empty, OrgNames = dataService.CurrentOrg.OrgName, Password = string.Empty, LastLoginUtcTicks = 0
 			};
