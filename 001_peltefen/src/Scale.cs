@@ -106,7 +106,7 @@ namespace peltefen
 				yMin = 0.0; //No need to give mult to such a small value.
 
 			// The magnitude snaps down to a multiple of 3, like engineering notation.
-			mag = (int)(Math.Floor(yMin / 3)*3); 
+			mag = Math.Max(0, (int)(Math.Floor(yMin / 3)*3)); 
 
 			// Calculate the number of decimal places.
 			int posPrecis = 0 - (int)(Math.Floor(Math.Log10(step))-mag);

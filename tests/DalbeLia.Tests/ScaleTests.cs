@@ -56,5 +56,13 @@ namespace DalbeLia.Tests
             Assert.Equal(0.1, step, 9);
             Assert.Equal("f1", format);
         }
+
+        [Fact]
+        public void RangeBelowOneThousandthKeepsTheDecimalsOfItsStep()
+        {
+            Calc(0.0001, 0.0007, out _, out _, out double step, out string format);
+            Assert.Equal(0.0001, step, 9);
+            Assert.Equal("f4", format);
+        }
     }
 }
