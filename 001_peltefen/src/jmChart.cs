@@ -552,9 +552,10 @@ namespace peltefen
                     if (!String.IsNullOrEmpty(dp.Legend) && !DistinctLegends.ContainsKey(dp.Legend)) DistinctLegends.Add(dp.Legend, nLegendIndex++);
                 }
             }
-            // One gradient brush is requested per distinct legend. The gradient runs horizontally
+            // One gradient brush is requested per distinct legend, or per data point position if
+            // a bar has more points than that. The gradient runs horizontally
             // for horizontal bars and vertically for columns and lines.
-            this.barColors = ChartColors.getGradientBrushes(DistinctLegends.Count, (this.ChartType == ChartTypeEnum.BarChart) ? Orientation.Horizontal : Orientation.Vertical);
+            this.barColors = ChartColors.getGradientBrushes(Math.Max(DistinctLegends.Count, lBars.Max(b => b.DataPoints.Count)), (this.ChartType == ChartTypeEnum.BarChart) ? Orientation.Horizontal : Orientation.Vertical);
 
             if (LegendVisibility == Visibility.Visible)
             {
@@ -818,9 +819,9 @@ namespace peltefen
                             DataPoint dp = lBars[j].DataPoints[k];
                             double pw = dp.YValue * scaleYValue;
                             Legend lgnd = Legends[dp.Legend];
-                            // When no legend entry is found, the brush is chosen by segment
-                            // position k within the bar.
-                            Brush brsh = lgnd != null ? lgnd.FillColor : barColors[k];
+                            // When no legend entry is found, the brush follows the legend's index,
+                            // or segment position k within the bar when there is no legend text.
+                            Brush brsh = lgnd != null ? lgnd.FillColor : (!String.IsNullOrEmpty(dp.Legend) ? barColors[DistinctLegends[dp.Legend]] : barColors[k]);
                             r = new Rectangle()
                             {
                                 Height = barDisplayWidth,
@@ -934,7 +935,7 @@ namespace peltefen
                             DataPoint dp = lBars[j].DataPoints[k];
                             double ph = dp.YValue * scaleYValue;
                             Legend lgnd = Legends[dp.Legend];
-                            Brush brsh = lgnd != null ? lgnd.FillColor : barColors[k];
+                            Brush brsh = lgnd != null ? lgnd.FillColor : (!String.IsNullOrEmpty(dp.Legend) ? barColors[DistinctLegends[dp.Legend]] : barColors[k]);
                             r = new Rectangle()
                             {
                                 Width = barDisplayWidth,
