@@ -133,10 +133,11 @@ namespace DalbeLia
 				if (!string.IsNullOrEmpty(parameter as string))
 					decPlaces = int.Parse((string)parameter);
 				retVal = double.Parse(value.ToString()).ToString("n" + decPlaces.ToString());
-				while (retVal.Contains(".") && retVal.EndsWith("0"))
+				string decSep = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+				while (retVal.Contains(decSep) && retVal.EndsWith("0"))
 					retVal = retVal.Substring(0, retVal.Length - 1);
-				if (retVal.EndsWith("."))
-					retVal = retVal.Substring(0, retVal.Length - 1);
+				if (retVal.EndsWith(decSep))
+					retVal = retVal.Substring(0, retVal.Length - decSep.Length);
 			}
 			catch(Exception ex)
 			{
