@@ -156,8 +156,9 @@ namespace DalbeLia {
             // the front.
             var displaysSorted = System.Windows.Forms.Screen.AllScreens.OrderBy(s => s.DeviceName).ToArray();
 
-            var left = (int)System.Windows.Application.Current.MainWindow.Left;
-            var top = (int)System.Windows.Application.Current.MainWindow.Top;
+            var toDevice = PresentationSource.FromVisual(System.Windows.Application.Current.MainWindow).CompositionTarget.TransformToDevice;
+            var left = (int)(System.Windows.Application.Current.MainWindow.Left * toDevice.M11);
+            var top = (int)(System.Windows.Application.Current.MainWindow.Top * toDevice.M22);
             System.Drawing.Point mainWindowUpperLeftCorner = new System.Drawing.Point(left, top);
 
             foreach ( var s in displaysSorted ) {
