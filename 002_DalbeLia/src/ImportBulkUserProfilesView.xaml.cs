@@ -94,6 +94,7 @@ namespace DalbeLia
             // The status log is cleared at the start of each import, so it only ever shows one
             // run.
             this.importStatus = string.Empty;
+            this.isBusy = true;
 
             var worker = new System.ComponentModel.BackgroundWorker();
             worker.WorkerReportsProgress = true;
