@@ -91,7 +91,8 @@ namespace DalbeLia
 
                     // Default the cut-off date to the earliest logged date so nothing gets deleted until a later date is picked.
 
-                    this.deleteBeforeDate = (from aa in this.logDataInfos select aa.earliestDateUTC).Min();
+                    if (this.logDataInfos.Count > 0)
+                        this.deleteBeforeDate = (from aa in this.logDataInfos select aa.earliestDateUTC).Min();
 
                     // Matching is by table name. A table that is new on the server starts
                     // unselected.
