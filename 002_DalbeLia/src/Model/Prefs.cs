@@ -1087,10 +1087,10 @@ namespace DalbeLia.Model
         }
 
         private bool _ShowOrgOnSyncScreen = false;
-        public const string ShowOrgOnSyncScreenPropertyName = "ShowOrgOnSyncScreen";
+        public const string ShowOrgOnSyncScreenPropertyName = "showOrgOnSyncScreen";
         /// <summary>
         /// setDefault looks properties up by this property's own spelling, "showOrgOnSyncScreen".
-        /// The constant holds a different string, which is the one the notifications carry.
+        /// The constant holds that same string, which is the one the notifications carry.
         /// </summary>
         public bool showOrgOnSyncScreen
         {
