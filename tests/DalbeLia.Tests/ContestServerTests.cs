@@ -130,6 +130,12 @@ namespace DalbeLia.Tests
                 UserProfile admin = profiles.Single(p => p.Email == "admin@club.example");
                 Assert.True(admin.GlobalAdmin && admin.OrgAdmin);
 
+                // as EditUserProfilesViewModel lists a saved profile, a new one without a password
+                // yet is still checked against it
+                DataService.ds.GetUserProfilesFromDisk().Add(profile);
+                var twin = new UserProfile { OrgName = Club, FirstName = "Ann", LastName = "Lee", Email = "ann@club.example" };
+                Assert.Equal("There is already a user with the same email in this organization", UserProfile.saveUserProfile(twin));
+
                 DataService.ds.DeleteUserProfileOnServer(saved);
                 Assert.DoesNotContain(Read<List<UserProfile>>(c => c.GetUserProfilesJson(XferKey.GenKey())), p => p.UserProfileID == profile.UserProfileID);
             }

@@ -490,7 +490,7 @@ namespace DalbeLia.Model {
 				profile.UserProfileID = Guid.NewGuid().ToString();
 
 			// Do not allow entry of profile that has an existing email/OrgName and different profile id
-			if (!string.IsNullOrEmpty(profile.Email) && !string.IsNullOrEmpty(profile.Password)) {
+			if (!string.IsNullOrEmpty(profile.Email)) {
 				IEnumerable<UserProfile> uu = (from u in ds.GetUserProfilesFromDisk() where
 					(u.Email.ToLower() == profile.Email.ToLower() && u.OrgName == profile.OrgName && u.UserProfileID != profile.UserProfileID) select u);
 				if (uu.Count() != 0) {
