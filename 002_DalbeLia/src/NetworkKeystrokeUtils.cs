@@ -1,8 +1,10 @@
 using GalaSoft.MvvmLight.Messaging;
 using DalbeLia.Model;
 using DalbeLia.NetworkKeystrokeServiceWS;
+using System;
 using System.ComponentModel;
 using System.Linq;
+using System.ServiceModel;
 using System.Threading;
 
 namespace DalbeLia {
@@ -13,6 +15,7 @@ namespace DalbeLia {
     public class NetworkKeystrokeUtils {
         static private bool cancelRequest = false;
         static private bool isRunning = false;
+        static private BackgroundWorker currentWorker = null;
 
         public static NetworkKeystrokeUser[] NetworkKeystrokeUsers { get; set; }
 
@@ -22,21 +25,20 @@ namespace DalbeLia {
         public static void start() {
             if ( !isRunning ) {
                 isRunning = true;
-                // A stop() just before may not have ended the old loop yet; its request must not
-                // end the new one.
-                cancelRequest = false;
                 listenForAllKeystrokes();
             }
         }
 
         /// <summary>
-        /// Only asks the loop to end. The loop checks the flag between polls, so stopping can take
+        /// Only asks the loop to end. The loop checks for that between polls, so stopping can take
         /// up to the current call plus one refresh interval.
         /// </summary>
         public static void stop() {
             if ( isRunning ) {
                 isRunning = false;
                 cancelRequest = true;
+                if ( currentWorker != null )
+                    currentWorker.CancelAsync();
             }
         }
 
@@ -51,7 +53,8 @@ namespace DalbeLia {
                 refreshIntervalSeconds = int.Parse(refreshIntervalSecondsString);
 
             var worker = new BackgroundWorker() {
-                WorkerReportsProgress = true
+                WorkerReportsProgress = true,
+                WorkerSupportsCancellation = true
             };
 
             // start background thread
@@ -59,17 +62,24 @@ namespace DalbeLia {
                     (s, e) => {
                         int refreshIntervalSeconds2 = (int)e.Argument;
 
-                        while ( !cancelRequest ) {
-                            // A new client is created and disposed on each poll.
-                            using ( var client = new NetworkKeystrokeServiceSoapClient() ) {
-                                NetworkKeystroke[] serverKeystrokes = client.getKeystrokes(new ArrayOfString());
+                        while ( !((BackgroundWorker)s).CancellationPending ) {
+                            try {
+                                // A new client is created and disposed on each poll.
+                                using ( var client = new NetworkKeystrokeServiceSoapClient() ) {
+                                    NetworkKeystroke[] serverKeystrokes = client.getKeystrokes(new ArrayOfString());
 
-                                if ( serverKeystrokes != null && serverKeystrokes.Length > 0 )
-                                    ((BackgroundWorker)s).ReportProgress(0, serverKeystrokes);
+                                    if ( serverKeystrokes != null && serverKeystrokes.Length > 0 )
+                                        ((BackgroundWorker)s).ReportProgress(0, serverKeystrokes);
+                                    Thread.Sleep(refreshIntervalSeconds2 * 1000);
+                                }
+                            } catch ( CommunicationException ) {
+                                Thread.Sleep(refreshIntervalSeconds2 * 1000);
+                            } catch ( TimeoutException ) {
                                 Thread.Sleep(refreshIntervalSeconds2 * 1000);
                             }
                         }
-                        isRunning = false;
+                        if ( s == currentWorker )
+                            isRunning = false;
                     });
 
             // cross thread call
@@ -94,10 +104,13 @@ namespace DalbeLia {
             worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(
                     (s, e) => {
                         // Clearing the flag here lets a later start run a new loop.
-                        cancelRequest = false;
-                        isRunning = false;
+                        if ( s == currentWorker ) {
+                            cancelRequest = false;
+                            isRunning = false;
+                        }
                     });
 
+            currentWorker = worker;
             worker.RunWorkerAsync(refreshIntervalSeconds);
         }
     }
