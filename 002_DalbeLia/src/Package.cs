@@ -346,6 +346,7 @@ namespace DalbeLia
 
             workerThread.RunWorkerCompleted += delegate (object s, RunWorkerCompletedEventArgs e)
             {
+                if (e.Error != null || e.Cancelled) return;
                 var conId = e.Result as string;
                 if (String.IsNullOrEmpty(conId)) return;
 
