@@ -382,17 +382,36 @@ namespace DalbeLia {
             e.CanExecute = deleteBeforeDate < DateTime.Today.AddDays(-1);
         }
         private void doDeleteBeforeDate(object sender, ExecutedRoutedEventArgs e) {
-            // This server call runs on the UI thread before the refresh starts. The refresh then
+            // This server call runs on a worker thread before the refresh starts. The refresh then
             // updates oldLogsCount for the same cutoff.
-            dataService.DeletePageUsageLogBeforeDateOnServer(deleteBeforeDate);
-            refresh();
+            DateTime dbd = deleteBeforeDate;
+            BackgroundWorker bw = new BackgroundWorker();
+            bw.DoWork += (s, ev) => {
+                try {
+                    dataService.DeletePageUsageLogBeforeDateOnServer(dbd);
+                }
+                catch (Exception ex) {
+                    ev.Result = ex;
+                }
+            };
+            bw.RunWorkerCompleted += (s, ev) => {
+                if (ev.Result is Exception)
+                    Messenger.Default.Send<Exception>((Exception)ev.Result);
+                refresh();
+            };
+            bw.RunWorkerAsync();
         }
 
         private void doDeletePages(object sender, RoutedEventArgs e) {
             PageNameWithCount pnWc = ((FrameworkElement)sender).Tag as PageNameWithCount;
             // This deletes every entry with this page name on the server. The name passed is the
             // one with "View" already stripped.
-            dataService.DeletePageUsageLogsByPageName(pnWc.PageName);
+            try {
+                dataService.DeletePageUsageLogsByPageName(pnWc.PageName);
+            }
+            catch (Exception ex) {
+                Messenger.Default.Send<Exception>(ex);
+            }
             refresh();
         }
 
