@@ -8,7 +8,7 @@ using DalbeLia.Model;
 namespace DalbeLia {
     public class Pinger {
         public static void SendPing(Action<bool> callback) {
-            string url = DataService.ds.GetPrefs().WebServiceURL.Substring(7);
+            string url = new Uri(DataService.ds.GetPrefs().WebServiceURL).Host;
             if (url.StartsWith("www.")) url = url.Substring(4);
             Task.Run(() => {
                 try {
