@@ -109,13 +109,13 @@ namespace DalbeLia {
                 int zeroScoreCount = Scores.Where(s => s.NumericScore == 0 && !s.IsDisqualified).Count();
 
                 // how many scores per picture?
-                int divisor = Scores.Count - zeroScoreCount;
+                int divisor = Scores.Where(s => s.NumericScore != -1).Count() - zeroScoreCount;
 
                 // calculate total value
                 if ( useAverage ) {
                     if ( ignoreZeroScores ) {
                         if ( divisor == 0 ) {
-                            // Every entry scored zero, so the result is 0 instead of a division by
+                            // No entry has a non-zero score, so the result is 0 instead of a division by
                             // zero.
                             scoreSum = 0;
                         } else {
@@ -138,7 +138,7 @@ namespace DalbeLia {
                 } else {
                     // flip zero scores as needed
                     if ( ignoreZeroScores && zeroScoreCount != 0 && divisor != 0 )
-                        scoreSum *= ((double)Scores.Count / (double)divisor);
+                        scoreSum *= ((double)(divisor + zeroScoreCount) / (double)divisor);
                 }
 
                 // "n2" gives two decimals with group separators in the current culture before

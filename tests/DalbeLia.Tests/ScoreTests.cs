@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using DalbeLia.Model;
 using Xunit;
@@ -67,6 +68,20 @@ namespace DalbeLia.Tests
 
             Assert.Equal(2, listed.Count);
             Assert.Equal(2, pictures.Count(s => ticked.Contains(s.ToLongString())));
+        }
+
+        [Fact]
+        public void RemoteScoresLeaveOutTheJudgeWhoHasNotScoredYet()
+        {
+            var combined = new RemotePictureScoreCombined
+            {
+                Scores = new ObservableCollection<PictureScoreForJudge>(new[] { 8, 0, -1 }.Select(n => new PictureScoreForJudge { NumericScore = n }))
+            };
+
+            // zeros ignored: the average is over the one non-zero score, and the total counts
+            // the zero as that average
+            Assert.Equal("8", combined.calculateScoreString(true, true));
+            Assert.Equal("16", combined.calculateScoreString(true, false));
         }
     }
 }
