@@ -124,7 +124,7 @@ namespace DalbeLia
 
         /// <summary>
         /// Shrinks fontSize by one point per pass until the widest cell in each column plus
-        /// colSpace gaps fits. There is no lower bound, so a table that never fits keeps shrinking.
+        /// colSpace gaps fits. It stops at one point, so a table that never fits is laid out at that size.
         /// </summary>
         void paginateData()
         {
@@ -172,7 +172,7 @@ namespace DalbeLia
                 // Gaps only go between columns, so n columns add n - 1 spaces. Example: 3 columns
                 // add 48.
                 totWidth += (tbl.Columns.Count - 1) * colSpace;
-                if (totWidth <= (pageWidth - margin * 2))
+                if (totWidth <= (pageWidth - margin * 2) || fontSize <= 1)
                     break;
                 else
                     fontSize -= 1;
