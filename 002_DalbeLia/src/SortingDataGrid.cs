@@ -104,6 +104,12 @@ namespace DalbeLia
                     {
                         headerContent = (UIElement)col.Header;
                     }
+                    else
+                    {
+                        TextBlock t = new TextBlock();
+                        t.Text = Convert.ToString(col.Header);
+                        headerContent = t;
+                    }
 
                     UIElement o = headerContent;
 
