@@ -89,6 +89,10 @@ namespace DalbeLia
                         }
                     }
                 }
+                else if (e.Result is Exception && requiresUpdate)
+                {
+                    WinPopupMessage.Show("An update is required but could not be downloaded.\n" + ((Exception)e.Result).Message, WinPopupButtons.OK, false);
+                }
             };
 
             worker.RunWorkerAsync(); //start the background task
