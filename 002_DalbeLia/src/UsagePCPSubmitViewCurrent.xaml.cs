@@ -162,7 +162,7 @@ namespace DalbeLia {
             List<ProgramVersionClass> list = new List<ProgramVersionClass>();
             foreach (string key in dict.Keys) {
                 ProgramVersionClass c = new ProgramVersionClass();
-                c.setString(this.includeBuildNumber ? key : getMajorVersion(key));
+                c.setString(key);
                 list.Add(c);
             }
 
