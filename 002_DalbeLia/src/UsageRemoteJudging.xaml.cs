@@ -144,8 +144,12 @@ namespace DalbeLia
 
                     CommandManager.InvalidateRequerySuggested();
 
-                    if (!(e.Result is Exception))
-                        refresh();
+                    if (e.Result is Exception)
+                    {
+                        Messenger.Default.Send(e.Result as Exception);
+                        Messenger.Default.Send(new StatusMessage("Can't connect to server"));
+                    }
+                    else refresh();
                 };
                 bWorker.RunWorkerAsync(jLog.JudgeUsageLogID);
 
