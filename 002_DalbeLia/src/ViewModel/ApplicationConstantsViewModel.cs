@@ -20,6 +20,11 @@ namespace DalbeLia.ViewModel
         /// overlap.
         /// </summary>
         private bool isBusy = false;
+        /// <summary>
+        /// Set when loading the startup constants fails. It disables SaveCommand so the defaults
+        /// are not written over the stored values.
+        /// </summary>
+        private bool loadFailed = false;
         #endregion
 
         #region Properties
@@ -278,7 +283,7 @@ namespace DalbeLia.ViewModel
                     = new GalaSoft.MvvmLight.Command.RelayCommand(() =>
                     {
                         saveConstants();
-                    }, () => !isBusy));
+                    }, () => !isBusy && !loadFailed));
             }
         }
 
@@ -353,15 +358,21 @@ namespace DalbeLia.ViewModel
                     if (constants.ContainsKey(MaxPictureSizePropertyName))
                         MaxPictureSize = Int32.Parse(constants[MaxPictureSizePropertyName]);
                     if (constants.ContainsKey(minFilmStripHeightPropertyName))
-                        minFilmStripHeight = Int32.Parse(constants[minFilmStripHeightPropertyName]);
+                        minFilmStripHeight = Double.Parse(constants[minFilmStripHeightPropertyName]);
                     if (constants.ContainsKey(maxFilmStripHeightPropertyName))
-                        maxFilmStripHeight = Int32.Parse(constants[maxFilmStripHeightPropertyName]);
+                        maxFilmStripHeight = Double.Parse(constants[maxFilmStripHeightPropertyName]);
                     if (constants.ContainsKey(defaultFilmStripHeightPropertyName))
-                        defaultFilmStripHeight = Int32.Parse(constants[defaultFilmStripHeightPropertyName]);
+                        defaultFilmStripHeight = Double.Parse(constants[defaultFilmStripHeightPropertyName]);
                     if (constants.ContainsKey(maxMonthsToSaveActivityLogsPropertyName))
                         maxMonthsToSaveActivityLogs = constants[maxMonthsToSaveActivityLogsPropertyName];
                     if (constants.ContainsKey(networkKeystrokeRefreshIntervalPropertyName))
                         networkKeystrokeRefreshInterval = Int32.Parse(constants[networkKeystrokeRefreshIntervalPropertyName]);
+                    loadFailed = false;
+                }
+                else if (e.Result is Exception)
+                {
+                    loadFailed = true;
+                    System.Windows.MessageBox.Show(((Exception)e.Result).Message);
                 }
 
                 // Runs only when the handler gets this far without an exception, re-enabling
@@ -393,8 +404,7 @@ namespace DalbeLia.ViewModel
                 }
                 catch (Exception err)
                 {
-                    // The error is stored, but the completion handler does not inspect it, so a
-                    // failed save goes unreported.
+                    // The error is stored and reported by the completion handler.
                     e.Result = err;
                 }
             };
@@ -403,6 +413,18 @@ namespace DalbeLia.ViewModel
             {
                 GalaSoft.MvvmLight.Messaging.Messenger.Default.Send<BusyMessage>(new BusyMessage(BusyMessageEnum.NotBusy));
                 isBusy = false;
+
+                if (e.Result is Exception)
+                {
+                    System.Windows.MessageBox.Show(((Exception)e.Result).Message);
+                }
+                else
+                {
+                    // The local film strip preference is updated only after the constants are saved.
+                    var p = dataService.GetPrefs();
+                    p.filmStripHeight = defaultFilmStripHeight;
+                    dataService.SavePrefs();
+                }
 
                 System.Windows.Input.CommandManager.InvalidateRequerySuggested();
             };
@@ -415,8 +437,7 @@ namespace DalbeLia.ViewModel
             constants.Add(new StartupConstant { StartupConstantName = MaxServerTimeErrorMinutesPropertyName, StartupConstantValue = MaxServerTimeErrorMinutes.ToString() });
             constants.Add(new StartupConstant { StartupConstantName = ClubImageScaledSizePropertyName, StartupConstantValue = ClubImageScaledSize.ToString() });
             constants.Add(new StartupConstant { StartupConstantName = MaxPictureSizePropertyName, StartupConstantValue = MaxPictureSize.ToString() });
-            // double.ToString uses the current culture, so a comma decimal can be written that the
-            // integer parse in getConstants cannot read back.
+            // double.ToString uses the current culture, as does the parse in getConstants.
             constants.Add(new StartupConstant { StartupConstantName = minFilmStripHeightPropertyName, StartupConstantValue = minFilmStripHeight.ToString() });
             constants.Add(new StartupConstant { StartupConstantName = maxFilmStripHeightPropertyName, StartupConstantValue = maxFilmStripHeight.ToString() });
             constants.Add(new StartupConstant { StartupConstantName = defaultFilmStripHeightPropertyName, StartupConstantValue = defaultFilmStripHeight.ToString() });
@@ -424,12 +445,6 @@ namespace DalbeLia.ViewModel
             constants.Add(new StartupConstant { StartupConstantName = networkKeystrokeRefreshIntervalPropertyName, StartupConstantValue = networkKeystrokeRefreshInterval.ToString() });
 
             bw.RunWorkerAsync(constants);
-
-            // This runs right away on the UI thread and does not wait for the background save, so
-            // the local film strip preference is updated even if saving the constants fails.
-            var p = dataService.GetPrefs();
-            p.filmStripHeight = defaultFilmStripHeight;
-            dataService.SavePrefs();
         }
     }
 }
