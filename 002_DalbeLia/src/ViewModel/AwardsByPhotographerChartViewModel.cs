@@ -324,7 +324,7 @@ namespace DalbeLia.ViewModel {
                                    && Utils.StringToCollection(pp.ClassesString).Intersect(SelectedClasses).Count() != 0
                                  select new { pp.FullName, pp.ClassesString };
       // Add them to the Dictionary
-      foreach (var usr in usrProfileCollWClass) usrProfilesDict.Add(usr.FullName, usr.ClassesString);
+      foreach (var usr in usrProfileCollWClass) if (!usrProfilesDict.ContainsKey(usr.FullName)) usrProfilesDict.Add(usr.FullName, usr.ClassesString);
 
       // Go through the contests and loop through the pictures in each and
       //   add them to our collection of pictures
