@@ -356,9 +356,12 @@ namespace DalbeLia.ViewModel
                 GalaSoft.MvvmLight.Messaging.Messenger.Default.Send<BusyMessage>(new BusyMessage(BusyMessageEnum.NotBusy));
 
                 // e.Result is valid only if DoWork did not throw. For example, if the data folder
-                // cannot be listed, reading e.Result throws here.
-                nTotalContests = (int)(((object[])e.Result)[0]);
-                nTotalPictures = (int)(((object[])e.Result)[1]);
+                // cannot be listed, the totals stay at zero.
+                if (e.Error == null)
+                {
+                    nTotalContests = (int)(((object[])e.Result)[0]);
+                    nTotalPictures = (int)(((object[])e.Result)[1]);
+                }
                 CommandManager.InvalidateRequerySuggested();
             };
 
