@@ -83,8 +83,8 @@ namespace DalbeLia.ViewModel
         }
 
         /// <summary>
-        /// The three colour strings go into the query string exactly as typed, with no escaping. A
-        /// value containing '&amp;', '#' or a quote changes the meaning of the produced snippet.
+        /// The three colour strings are escaped before they go into the query string, so any
+        /// text is carried through to the produced snippet as typed.
         /// </summary>
         public const string fgSlideShowPropertyName = "fgSlideShow";
         private string _fgSlideShow = "Black";
@@ -603,10 +603,10 @@ namespace DalbeLia.ViewModel
             // Unlike the other two builders this one has no try/catch. A missing user profile
             // throws here, including when called from a setter.
             sb.Append("<iframe src=\"http://www.widgethost.example/ClubPagesJS/SlideShowJS.aspx#?cn=");
-            sb.Append(dataService.CurrentUserProfile.OrgName);
-            sb.Append("&background="+bgSlideShow);
-            sb.Append("&foreground="+fgSlideShow);
-            sb.Append("&border="+bdSlideShow);
+            sb.Append(escapeQueryValue(dataService.CurrentUserProfile.OrgName));
+            sb.Append("&background="+escapeQueryValue(bgSlideShow));
+            sb.Append("&foreground="+escapeQueryValue(fgSlideShow));
+            sb.Append("&border="+escapeQueryValue(bdSlideShow));
             sb.Append("&cbld=" + captionBoldSlidesShow.ToString());
             sb.Append("&interval=" + intervalSlideshowSeconds.ToString());
             // The style width and height come straight from widthSlideshow and heightSlideshow, in
@@ -616,6 +616,11 @@ namespace DalbeLia.ViewModel
             sb.AppendLine("</iframe>");
             Slideshow = sb.ToString();
 
+        }
+
+        private static string escapeQueryValue(string value)
+        {
+            return System.Uri.EscapeDataString(value ?? string.Empty);
         }
 
         /// <summary>
@@ -628,8 +633,8 @@ namespace DalbeLia.ViewModel
             {
                 var sb = new StringBuilder();
                 sb.Append("<a href=\"http://www.widgethost.example/Widgets/ClubWidget.aspx?ww=r&cn=");
-                sb.Append(dataService.CurrentUserProfile.OrgName);
-                sb.Append("&background=" + bgContestResults + "&foreground=" + fgContestResults + "&border=" + bdContestResults + "&seasonBreakMonth=" + SeasonMonth.MonthNumber.ToString());
+                sb.Append(escapeQueryValue(dataService.CurrentUserProfile.OrgName));
+                sb.Append("&background=" + escapeQueryValue(bgContestResults) + "&foreground=" + escapeQueryValue(fgContestResults) + "&border=" + escapeQueryValue(bdContestResults) + "&seasonBreakMonth=" + SeasonMonth.MonthNumber.ToString());
                 sb.Append("&showContestReport=" + (showContestReportContestResults ? "true" : "false"));
                 sb.Append("&showOrgName=" + (showOrgNameContestResults ? "true" : "false"));
                 sb.Append("\" target=\"_blank\">Contest Results</a>");
@@ -651,8 +656,8 @@ namespace DalbeLia.ViewModel
             {
                 var sb = new StringBuilder();
                 sb.Append("<a href=\"http://www.widgethost.example/Widgets/ClubWidget.aspx?ww=g&cn=");
-                sb.Append(dataService.CurrentUserProfile.OrgName);
-                sb.Append("&background=" + bgImageGallery + "&foreground=" + fgImageGallery + "&border=" + bdImageGallery + "&captionLocation=" + captionLocation);
+                sb.Append(escapeQueryValue(dataService.CurrentUserProfile.OrgName));
+                sb.Append("&background=" + escapeQueryValue(bgImageGallery) + "&foreground=" + escapeQueryValue(fgImageGallery) + "&border=" + escapeQueryValue(bdImageGallery) + "&captionLocation=" + captionLocation);
                 sb.Append("\" target=\"_blank\">Image Gallery</a>");
                 ImageGallery = sb.ToString();
             }
