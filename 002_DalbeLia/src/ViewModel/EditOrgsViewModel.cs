@@ -227,12 +227,12 @@ namespace DalbeLia.ViewModel
         {
             // The new key is only held in the edit buffer and is stored when the organization is
             // saved.
-            TempOrg.OrgApiKey = Guid.NewGuid().ToString();
+            if (TempOrg != null) TempOrg.OrgApiKey = Guid.NewGuid().ToString();
         }));
         private RelayCommand _CreateApiKeyCommand;
         public RelayCommand ClearApiKeyCommand => _ClearApiKeyCommand ?? (_ClearApiKeyCommand = new RelayCommand(() =>
         {
-            TempOrg.OrgApiKey = string.Empty;
+            if (TempOrg != null) TempOrg.OrgApiKey = string.Empty;
         }));
         private RelayCommand _ClearApiKeyCommand;
         public RelayCommand AddOneYearCommand => _AddOneYearCommand ?? (_AddOneYearCommand = new RelayCommand(() =>
@@ -278,7 +278,7 @@ namespace DalbeLia.ViewModel
 
                     // The first organization is shown for editing on load while nothing is
                     // selected; with no organizations the buffer stays null.
-                    TempOrg = Orgs == null || Orgs.Count <= 0 ? null : Orgs[0];
+                    TempOrg = Orgs == null || Orgs.Count <= 0 ? null : DataUtils.DeepClone<Organization>(Orgs[0]);
 
                     DateTime dt = DateTime.Today;
                     nOrgsTotal = Orgs.Count;
@@ -331,7 +331,7 @@ namespace DalbeLia.ViewModel
             };
             bw.RunWorkerCompleted += (s, e) =>
             {
-                Organization orgAdded = e.Result as Organization;
+                Organization orgAdded = e.Error == null ? e.Result as Organization : null;
                 if (orgAdded != null)
                 {
                     Organization foundOrg = Orgs.Where(o => o.OrgName == orgAdded.OrgName).FirstOrDefault<Organization>();
@@ -376,7 +376,7 @@ namespace DalbeLia.ViewModel
             };
             bw.RunWorkerCompleted += (s, e) =>
             {
-                string oName = e.Result as string;
+                string oName = e.Error == null ? e.Result as string : null;
                 if (!string.IsNullOrEmpty(oName))
                 {
                     Organization foundOrg = Orgs.Where(o => o.OrgName == oName).FirstOrDefault<Organization>();
