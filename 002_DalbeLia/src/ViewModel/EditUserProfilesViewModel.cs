@@ -727,9 +727,10 @@ namespace DalbeLia.ViewModel
                     RaisePropertyChanged(SelectedOrgToGoToPropertyName);
                     if (!string.IsNullOrEmpty(value) && value != SelectedOrgName)
                     {
-                        var email = SelectedUserProfile.Email;
+                        var email = SelectedUserProfile?.Email;
                         SelectedOrgName = value;
-                        SelectedUserProfile = UserProfilesListView.Cast<UserProfile>().Where(up => up.Email.ToLower() == email.ToLower()).FirstOrDefault();
+                        if (email != null)
+                            SelectedUserProfile = UserProfilesListView.Cast<UserProfile>().Where(up => up.Email.ToLower() == email.ToLower()).FirstOrDefault();
                     }
                     SelectedOrgToGoTo = null;
                 }
