@@ -472,7 +472,7 @@ namespace DalbeLia.ViewModel
                      orderby sc
                      select sc;
             foreach (var s in ss)
-                scoresToReport.Add(new scoreInfo() { scoreString = s.ToString(), score = s, isSelected=s.Award.AwardName.Length != 0 });
+                scoresToReport.Add(new scoreInfo() { scoreString = s.ToString(), score = s, isSelected=s.Award.AwardName.Length != 0 && s.Award.AwardName != "Disqualified" });
         }
 
         private void loadTargetContests()
