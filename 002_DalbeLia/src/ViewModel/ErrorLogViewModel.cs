@@ -258,8 +258,8 @@ namespace DalbeLia.ViewModel {
                     return;
                 }
                 // After a successful server delete, the local list is cleared rather than
-                // reloaded. Logs must be non-null here, meaning a load has already succeeded.
-                Logs.Clear();
+                // reloaded. Logs is still null here if no load has succeeded yet.
+                Logs?.Clear();
                 applyFilter();
             };
             bw1.RunWorkerAsync();
