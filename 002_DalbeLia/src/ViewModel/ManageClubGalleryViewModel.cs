@@ -708,6 +708,7 @@ namespace DalbeLia.ViewModel
                         // The chart control is handed over by the view when it loads. createChart
                         // draws into this same instance.
                         this.chart.ToolTipDurationMS = this.dataService.GetPrefs().ChartToolTipDurationMS;
+                        createChart();
                     }));
             }
         }
@@ -981,7 +982,7 @@ namespace DalbeLia.ViewModel
             bw.RunWorkerCompleted += (s, e) =>
             {
                 // A failed fetch is ignored, and the chart keeps whatever it showed before.
-                if (e.Result is Exception)
+                if (e.Result is Exception || null == this.chart)
                 {
                 }
                 else
@@ -1026,6 +1027,11 @@ namespace DalbeLia.ViewModel
         /// </summary>
         private void startUpload()
         {
+            if (null == ClubQuotas || null == this.clubFileSizeUsages)
+            {
+                GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new StatusMessage("Club Gallery usage hasn't loaded yet"));
+                return;
+            }
             // check if we have exceeded the quota
             ClubQuotaMb quota = ClubQuotas.Where(c => c.OrgName == dataService.CurrentOrg.OrgName).FirstOrDefault();
             ClubFileSizeUsage fileUsage = this.clubFileSizeUsages.Where(u => u.OrgName == dataService.CurrentOrg.OrgName).FirstOrDefault();
