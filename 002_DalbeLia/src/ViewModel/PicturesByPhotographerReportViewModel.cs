@@ -146,12 +146,12 @@ namespace DalbeLia.ViewModel
             {
                 return _PrintCommand ?? (_PrintCommand = new RelayCommand(() =>
                 {
-                    // Printing happens only when a contest is current. The page header uses that
-                    // contest's name and date, not the report's date range.
-                    if (dataService.CurrentContest != null)
+                    // Printing does not depend on a current contest. The page header uses the
+                    // report's title and date range.
+                    if (dataService != null)
                     {
-                        string reportName = dataService.CurrentContest.ContestName;
-                        string reportSubtitle = Utils.DateNumberToDate(dataService.CurrentContest.ContestDateNumber).ToShortDateString();
+                        string reportName = "Pictures by Photographer Report";
+                        string reportSubtitle = startDate.ToShortDateString() + " - " + endDate.ToShortDateString();
 
                         PrintDialog printDlg = new System.Windows.Controls.PrintDialog();
                         Nullable<Boolean> result = printDlg.ShowDialog();
