@@ -391,12 +391,12 @@ namespace DalbeLia.ViewModel {
                 }
                 catch (Exception ex) {
                     string msg = ex.Message;
+                    e.Result = ex;
                 }
             };
             worker.RunWorkerCompleted += (s, e) => {
-                // When DoWork threw, e.Result was never set and stays null, so this test fails and
-                // every displayed value keeps its previous content. Only isUpdating is reset in
-                // that case.
+                // When DoWork threw, e.Result holds the exception, so this test fails, every
+                // displayed value keeps its previous content and the error message is shown.
                 if (e.Result is ServerTimeInfo) {
                     ServerTimeInfo sti = (ServerTimeInfo)e.Result;
                     serverUtcTime = Utils.DateTimeStringToDateUTC(sti.ServerTimeStringUtc);
@@ -416,6 +416,9 @@ namespace DalbeLia.ViewModel {
                     // This must stay after serverCorrectedUtcTime is assigned above, because it
                     // reads that property rather than re-parsing the string.
                     correctedTimeDiff=DateTime.UtcNow - serverCorrectedUtcTime;
+                }
+                else if (e.Result is Exception) {
+                    MessageBox.Show(((Exception)e.Result).Message);
                 }
                 // This runs on both success and failure, so the buttons are re-enabled even when
                 // the server call did not succeed.
