@@ -472,7 +472,7 @@ namespace DalbeLia.ViewModel
                 }
                 catch (Exception ex2)
                 {
-                    var msg = ex2.Message;
+                    e.Result = ex2;
                 }
             };
             bw.ProgressChanged += (s, e) =>
@@ -502,9 +502,14 @@ namespace DalbeLia.ViewModel
             };
             bw.RunWorkerCompleted += (s, e) =>
             {
-                // Also reached after cancel or any caught failure, since the worker swallows all
+                // Also reached after cancel or any caught failure, since the worker catches all
                 // exceptions; setting isBusy false restores the start button text.
                 isBusy = false;
+                if (e.Result is Exception)
+                {
+                    Messenger.Default.Send<Exception>((Exception)e.Result);
+                    Messenger.Default.Send<StatusMessage>(new StatusMessage("Can't connect to server"));
+                }
                 currentPictureTitle = String.Empty;
                 // All-zero progress values clear the bar once the run ends.
                 Messenger.Default.Send<ProgressBarMessage>(
