@@ -278,6 +278,7 @@ namespace DalbeLia.ViewModel
                         Messenger.Default.Send(new StatusMessage(nd.ToString() + " Pictures Deleted"));
                     }
                     isBusy = false;
+                    loadTargetContests();
                     CommandManager.InvalidateRequerySuggested();
                 }
             };
