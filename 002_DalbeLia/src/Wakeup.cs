@@ -21,11 +21,17 @@ namespace DalbeLia {
             ww = new WakeUp();
         }
         /// <summary>
-        /// A process count of exactly one means this is the first instance; processes are compared
+        /// Acquiring the named mutex means this is the first instance; the mutex is named
         /// by executable name only.
         /// </summary>
+        private static Mutex instanceMutex;
+
         private WakeUp() {
-            if (Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).Count() == 1) listenForWakeups();
+            instanceMutex = new Mutex(false, Process.GetCurrentProcess().ProcessName);
+            bool first;
+            try { first = instanceMutex.WaitOne(0); }
+            catch (AbandonedMutexException) { first = true; }
+            if (first) listenForWakeups();
             else wakeUpProcess();
         }
 
