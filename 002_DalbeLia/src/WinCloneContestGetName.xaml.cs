@@ -91,7 +91,8 @@ namespace DalbeLia
 		private void doKeyUp(object sender, System.Windows.Input.KeyEventArgs e)
 		{
 			// Return accepts the current name and closes, like Clone.
-			if (e.Key == System.Windows.Input.Key.Return || e.Key == Key.Return)
+			if ((e.Key == System.Windows.Input.Key.Return || e.Key == Key.Return)
+				&& ContestName.Trim().Length != 0 && Utils.IsValidName(ContestName))
 			{
 				ok = true;
 				Close();
