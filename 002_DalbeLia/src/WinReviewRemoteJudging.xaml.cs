@@ -213,6 +213,7 @@ namespace DalbeLia {
                     commentsAllowed = scores.Where(ss => ss.Comments.Length > 0).Count() > 0 ? true : false;
                 } catch {
                     imgSource = null;
+                    if (tmrAutoAdvance != null) tmrAutoAdvance.Start();
                     captionRight = captionLeft = string.Empty;
 
                     SystemSounds.Beep.Play();
