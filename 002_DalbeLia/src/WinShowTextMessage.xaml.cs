@@ -33,8 +33,7 @@ namespace DalbeLia {
             string data = string.Empty;
             this.InitializeComponent();
             // File.Exists is false for a missing file, a null, empty or invalid path, or a path
-            // without permission. The window then closes inside its constructor and DisplayMessage
-            // stays empty.
+            // without permission. DisplayMessage then names the file that could not be found.
             if (MessageIsFilePath) {
                 if (File.Exists(Message)) {
                     // Reads the whole file at once. The encoding is taken from a byte-order mark,
@@ -42,7 +41,7 @@ namespace DalbeLia {
                     data = File.ReadAllText(Message);
                     DisplayMessage = data;
                 } else {
-                    this.Close();
+                    DisplayMessage = "File not found: " + Message;
                 }
             } else {
                 DisplayMessage = Message;
@@ -61,7 +60,7 @@ namespace DalbeLia {
                     data = File.ReadAllText(Message);
                     DisplayMessage = data;
                 } else {
-                    this.Close();
+                    DisplayMessage = "File not found: " + Message;
                 }
             } else {
                 DisplayMessage = Message;
