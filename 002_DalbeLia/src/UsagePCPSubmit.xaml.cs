@@ -181,9 +181,9 @@ namespace DalbeLia
             var ar = new List<ProgramVersionClass>();
             foreach (string s in cc.Keys) {
                 var c = new ProgramVersionClass();
-                // getMajorVersion returns its own output unchanged, so the label matches the key;
-                // the cc[c.ToString()] lookup below needs that string back as is.
-                c.setString(includeBuildNumber ? s : getMajorVersion(s));
+                // The key is already shortened, so it is the label as is; the cc[c.ToString()]
+                // lookup below needs that string back.
+                c.setString(s);
                 ar.Add(c);
             }
 
