@@ -16,13 +16,13 @@ namespace DalbeLia
 	{
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 		{
-			if (value is DateTime dateType)
+			if (value is DateTime utcDate)
 			{
-				if (dateType != null)
+				if (utcDate != null)
 				{
 					// SpecifyKind marks the stored value as UTC so that ToLocalTime shifts it. The
 					// output uses a 12-hour clock with AM/PM.
-					return DateTime.SpecifyKind((DateTime)dateType, DateTimeKind.Utc).ToLocalTime()
+					return DateTime.SpecifyKind((DateTime)utcDate, DateTimeKind.Utc).ToLocalTime()
 							.ToString("MM/dd/yyyy hh:mm:ss tt");
 				}
 			}

@@ -150,7 +150,7 @@ namespace DalbeLia
         }
 
         /// <summary>
-        /// get all the contests, set usrStartDate and usrEndDate to the range of contests, with usrEndDate to the most recent date and usrStartDate the earliest date (YYYYMMDD)
+        /// get all the contests, set StartDate and EndDate to the range of contests, with EndDate to the most recent date and StartDate the earliest date (YYYYMMDD)
         /// </summary>
         private void setDates()
         {
@@ -204,22 +204,22 @@ namespace DalbeLia
             int dtStartNum = Utils.DateToDateNumber(StartDate);
             int dtEndNum = Utils.DateToDateNumber(EndDate);
 
-            var contestss = from ctst in dataService.GetContestsFromCache()
+            var contests = from ctst in dataService.GetContestsFromCache()
                                   where ctst.OrgName == dataService.CurrentOrg.OrgName && 
                                   ctst.ContestDateNumber >= dtStartNum && 
                                   ctst.ContestDateNumber <= dtEndNum && (ctst.IsScored || !isScored)
                                   select ctst;
 
-            //if specific classes are selected, filter the contestss further
+            //if specific classes are selected, filter the contests further
             if (!SelectedClasses.Contains("All"))
             {
-                contestss = from ctst in contestss
+                contests = from ctst in contests
                                   where
                                       (from classnm in Utils.StringToCollection(ctst.ClassesString) select classnm).Intersect(SelectedClasses).Count() != 0
                                   select ctst;
             }
 
-            foreach (var ctst in contestss)
+            foreach (var ctst in contests)
             {
                 if (!dates.ContainsKey(ctst.ContestDateNumber))
                     dates.Add(ctst.ContestDateNumber, new List<Contest>());

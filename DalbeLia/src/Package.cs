@@ -177,8 +177,8 @@ namespace DalbeLia
         {
             Messenger.Default.Send<BusyMessage>(new BusyMessage(BusyMessageEnum.NotBusy));
 
-            var cProxyView = Nav.goToPage("ContestsView", PageDepthEnum.TopLevel) as ContestsView;
-            var m = cProxyView.DataContext as ContestsViewModel;
+            var contestsView = Nav.goToPage("ContestsView", PageDepthEnum.TopLevel) as ContestsView;
+            var m = contestsView.DataContext as ContestsViewModel;
             m.PageContent = Nav.goToPage("ContestInfoView", PageDepthEnum.SecondLevel);
 
         }
@@ -280,8 +280,8 @@ namespace DalbeLia
                     foreach (string fn in Directory.GetFiles(spics).Where((ff) => Path.GetExtension(ff) == ".json"))
                     {
                         string picFile = Path.Combine(spics, Path.GetFileNameWithoutExtension(fn) + ".jpg");
-                        string thumbDest = Path.Combine(dpics, Path.GetFileNameWithoutExtension(fn) + ".json");
-                        string picDestTest = Path.Combine(dpics, Path.GetFileNameWithoutExtension(fn) + ".jpg");
+                        string jsonDest = Path.Combine(dpics, Path.GetFileNameWithoutExtension(fn) + ".json");
+                        string picDest = Path.Combine(dpics, Path.GetFileNameWithoutExtension(fn) + ".jpg");
 
                         if (File.Exists(picFile))
                         {
@@ -289,34 +289,34 @@ namespace DalbeLia
                             // overwrite flag throws when the target exists. The second try after
                             // 100 ms covers a file that is briefly locked, for example by a
                             // thumbnail still loading.
-                            if (File.Exists(thumbDest))
+                            if (File.Exists(jsonDest))
                             {
                                 try
                                 {
-                                    File.Delete(thumbDest);
+                                    File.Delete(jsonDest);
                                 }
                                 catch
                                 {
                                     try
                                     {
                                         Thread.Sleep(100);
-                                        File.Delete(thumbDest);
+                                        File.Delete(jsonDest);
                                     }
                                     catch { }
                                 }
                             }
-                            if (File.Exists(picDestTest))
+                            if (File.Exists(picDest))
                             {
                                 try
                                 {
-                                    File.Delete(picDestTest);
+                                    File.Delete(picDest);
                                 }
                                 catch
                                 {
                                     try
                                     {
                                         Thread.Sleep(100);
-                                        File.Delete(picDestTest);
+                                        File.Delete(picDest);
                                     }
                                     catch { }
                                 }
@@ -326,8 +326,8 @@ namespace DalbeLia
                             // swallowed.
                             try
                             {
-                                File.Copy(fn, thumbDest);
-                                File.Copy(picFile, picDestTest);
+                                File.Copy(fn, jsonDest);
+                                File.Copy(picFile, picDest);
                             }
                             catch { }
                         }
@@ -427,39 +427,39 @@ namespace DalbeLia
                     foreach (string fn in Directory.GetFiles(spics).Where((ff) => Path.GetExtension(ff) == ".json"))
                     {
                         string picFile = Path.Combine(spics, Path.GetFileNameWithoutExtension(fn) + ".jpg");
-                        string thumbDest = Path.Combine(dpics, Path.GetFileNameWithoutExtension(fn) + ".json");
-                        string picDestTest = Path.Combine(dpics, Path.GetFileNameWithoutExtension(fn) + ".jpg");
+                        string jsonDest = Path.Combine(dpics, Path.GetFileNameWithoutExtension(fn) + ".json");
+                        string picDest = Path.Combine(dpics, Path.GetFileNameWithoutExtension(fn) + ".jpg");
 
                         if (File.Exists(picFile))
                         {
-                            if (File.Exists(thumbDest))
+                            if (File.Exists(jsonDest))
                             {
                                 try
                                 {
-                                    File.Delete(thumbDest);
+                                    File.Delete(jsonDest);
                                 }
                                 catch
                                 {
                                     try
                                     {
                                         Thread.Sleep(100);
-                                        File.Delete(thumbDest);
+                                        File.Delete(jsonDest);
                                     }
                                     catch { }
                                 }
                             }
-                            if (File.Exists(picDestTest))
+                            if (File.Exists(picDest))
                             {
                                 try
                                 {
-                                    File.Delete(picDestTest);
+                                    File.Delete(picDest);
                                 }
                                 catch
                                 {
                                     try
                                     {
                                         Thread.Sleep(100);
-                                        File.Delete(picDestTest);
+                                        File.Delete(picDest);
                                     }
                                     catch { }
                                 }
@@ -467,8 +467,8 @@ namespace DalbeLia
 
                             try
                             {
-                                File.Copy(fn, thumbDest);
-                                File.Copy(picFile, picDestTest);
+                                File.Copy(fn, jsonDest);
+                                File.Copy(picFile, picDest);
                             }
                             catch { }
                         }

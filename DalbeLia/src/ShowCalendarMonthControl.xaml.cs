@@ -116,11 +116,11 @@ namespace DalbeLia
 
             Loaded += (s, e) =>
             {
-                doStuff();
+                loadMonthContestDates();
             };
 		}
 
-        private void doStuff()
+        private void loadMonthContestDates()
         {
            int intYrmon = yrmon;
            string strYrmon = intYrmon.ToString();

@@ -20,8 +20,8 @@ namespace DalbeLia
         /// </summary>
         public static void getUpdateFromServer(bool recommendedUpdate, bool requiresUpdate)
         {
-            //set up a pvm to call the web service
-            IDataService pvm = DataService.ds;
+            //set up the data service to call the web service
+            IDataService dataService = DataService.ds;
 
             //if an update is available, show the notes and download the setup file to the temp folder
             if (!recommendedUpdate && !requiresUpdate)
@@ -33,7 +33,7 @@ namespace DalbeLia
             {
                 try
                 {
-                    var reslts = pvm.GetSetupProgramBytes();
+                    var reslts = dataService.GetSetupProgramBytes();
                     e.Result = reslts;
                 }
                 catch (Exception ex)
@@ -49,7 +49,7 @@ namespace DalbeLia
                 {
                     //write the setup program to the users storage space
                     byte[] bytes = (byte[])e.Result;
-                    string quotedExePath = System.IO.Path.Combine(Utils.TempFolderPath, @"DalbeLiaSetup.exe");
+                    string setupExePath = System.IO.Path.Combine(Utils.TempFolderPath, @"DalbeLiaSetup.exe");
 
 
                     if (requiresUpdate)
@@ -58,12 +58,12 @@ namespace DalbeLia
 
                         if (bytes != null && bytes.Length > 0)
                         {
-                            if (System.IO.File.Exists(quotedExePath)) System.IO.File.Delete(quotedExePath);
-                            System.IO.File.WriteAllBytes(quotedExePath, bytes);
+                            if (System.IO.File.Exists(setupExePath)) System.IO.File.Delete(setupExePath);
+                            System.IO.File.WriteAllBytes(setupExePath, bytes);
                         }
 
                         //run the setup program
-                        System.Diagnostics.Process.Start(quotedExePath);
+                        System.Diagnostics.Process.Start(setupExePath);
 
                         //close this program to allow the setup program to run
                         App.Current.Shutdown();
@@ -76,12 +76,12 @@ namespace DalbeLia
                             {
                                 if (bytes != null && bytes.Length > 0)
                                 {
-                                    if (System.IO.File.Exists(quotedExePath)) System.IO.File.Delete(quotedExePath);
-                                    System.IO.File.WriteAllBytes(quotedExePath, bytes);
+                                    if (System.IO.File.Exists(setupExePath)) System.IO.File.Delete(setupExePath);
+                                    System.IO.File.WriteAllBytes(setupExePath, bytes);
                                 }
 
                                 //run the setup program
-                                System.Diagnostics.Process.Start(quotedExePath);
+                                System.Diagnostics.Process.Start(setupExePath);
 
                                 //close this program to allow the setup program to run
                                 App.Current.Shutdown();

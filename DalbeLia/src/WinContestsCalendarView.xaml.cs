@@ -92,17 +92,17 @@ namespace DalbeLia {
         // changes to the contestsOnDate property.
         protected virtual void OncontestsOnDateChanged(
             DependencyPropertyChangedEventArgs e) {
-            var fx = (ObservableCollection<Contest>)e.NewValue;
+            var dayContests = (ObservableCollection<Contest>)e.NewValue;
 
             // The collection must hold at least one contest, because the date for the header comes
             // from the first one. Every contest in it shares that date.
-            Contest c = fx[0];
+            Contest c = dayContests[0];
             DateTime dt = Utils.DateNumberToDate(c.ContestDateNumber);
                 // Shows the current culture's weekday and month names, then the day and the count;
                 // for three contests the text ends in "(3)".
                 ctstsHdr = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.GetDayName(dt.DayOfWeek) + " " +
                     System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(dt.Month) + " " +
-                    dt.Day.ToString() + " (" + fx.Count.ToString() + ")";
+                    dt.Day.ToString() + " (" + dayContests.Count.ToString() + ")";
         }
 
  

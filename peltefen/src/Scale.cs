@@ -131,10 +131,10 @@ namespace peltefen
 		{
 			// A zero divisor yields 0 instead of NaN.
 			if (y == 0) return 0;
-			double olay = x / y;
+			double quotient = x / y;
 			// The result takes the sign of y: MyMod(-3, 2) is 1, so rounding min down works for
 			// negatives too.
-			return y * (olay - Math.Floor(olay));
+			return y * (quotient - Math.Floor(quotient));
 		}
 
 		

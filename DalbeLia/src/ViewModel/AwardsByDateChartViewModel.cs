@@ -292,21 +292,21 @@ namespace DalbeLia.ViewModel {
                     foreach (string itm in allAwardNames.AsEnumerable().Reverse()) {
                         // Every name in allAwardNames has a point on every date bar, so these
                         // lookups find a key whenever any date exists.
-                        string lennyCnt = itm + " " + bkAvgPct[itm].ToString("n0") + "%";
-                        string lennyPct = itm + " " + bkAvgCnt[itm].ToString("n0") + " pictures\n" + bkAvgPct[itm].ToString("n0") + "%";
-                        peltefen.DataPoint thisOne = new peltefen.DataPoint() {
+                        string avgCntToolTip = itm + " " + bkAvgPct[itm].ToString("n0") + "%";
+                        string avgPctToolTip = itm + " " + bkAvgCnt[itm].ToString("n0") + " pictures\n" + bkAvgPct[itm].ToString("n0") + "%";
+                        peltefen.DataPoint avgCntPoint = new peltefen.DataPoint() {
                             Legend = itm,
                             YValue = bkAvgCnt[itm],
-                            ToolTip = lennyCnt
+                            ToolTip = avgCntToolTip
                         };
-                        barCnt.DataPoints.Add(thisOne);
+                        barCnt.DataPoints.Add(avgCntPoint);
 
-                        peltefen.DataPoint thatOne = new peltefen.DataPoint() {
+                        peltefen.DataPoint avgPctPoint = new peltefen.DataPoint() {
                             Legend = itm,
                             YValue = bkAvgPct[itm],
-                            ToolTip = lennyPct
+                            ToolTip = avgPctToolTip
                         };
-                        barPct.DataPoints.Add(thatOne);
+                        barPct.DataPoints.Add(avgPctPoint);
                     }
                 }
                 chartCnt.Bars.Add(barCnt);

@@ -1069,12 +1069,12 @@ namespace DalbeLia.ViewModel
                 sss.Insert(0, sRGB);
             }
 
-            foreach (string toneMappingMethod in sss)
+            foreach (string colorSpace in sss)
             {
                 Bar tempBar = new Bar();
-                tempBar.BarLabel = toneMappingMethod;
+                tempBar.BarLabel = colorSpace;
 
-                tempBar.DataPoints.Add(new DataPoint { YValue = colorSpaceCounts[toneMappingMethod] });
+                tempBar.DataPoints.Add(new DataPoint { YValue = colorSpaceCounts[colorSpace] });
 
                 chartColorSpaces.Bars.Add(tempBar);
             }

@@ -234,11 +234,11 @@ namespace DalbeLia.ViewModel
                         PrintTicket printTicket = printQueue.DefaultPrintTicket;
                         PrintCapabilities printCaps = printDialog.PrintQueue.GetPrintCapabilities(printDialog.PrintTicket);
                         Size pageSize = new Size(printCaps.PageImageableArea.ExtentWidth, printCaps.PageImageableArea.ExtentHeight);
-                        const double MAGIC_NUMBER = 48.0;
+                        const double margin = 48.0;
                         // The imageable area is used rather than the full paper size, so the
                         // report is laid out only inside the part of the page the printer can
                         // reach. The 48.0 is passed straight through to the paginator.
-                        DocumentPaginator paginator = new ReportDocumentPaginator(getTable(), contestName, contestDate, pageSize, MAGIC_NUMBER);
+                        DocumentPaginator paginator = new ReportDocumentPaginator(getTable(), contestName, contestDate, pageSize, margin);
                         printDialog.PrintDocument(paginator, "PhotoContest Pro Print Job");
                     }
                 }));

@@ -193,7 +193,7 @@ namespace DalbeLia.ViewModel
         /// <summary>
         /// The <see cref="scoresWithCounts" /> property's name.
         /// </summary>
-        public const string pictureScoresPropertyName = "scoresWithCounts";
+        public const string scoresWithCountsPropertyName = "scoresWithCounts";
 
         private ObservableCollection<ScoreWithPictures> _scoresWithCounts = new ObservableCollection<ScoreWithPictures>();
 
@@ -215,9 +215,9 @@ namespace DalbeLia.ViewModel
                     return;
                 }
 
-                RaisePropertyChanging(pictureScoresPropertyName);
+                RaisePropertyChanging(scoresWithCountsPropertyName);
                 _scoresWithCounts = value;
-                RaisePropertyChanged(pictureScoresPropertyName);
+                RaisePropertyChanged(scoresWithCountsPropertyName);
             }
         }
         #endregion Class Members
@@ -344,10 +344,10 @@ namespace DalbeLia.ViewModel
             }
             else
             {            // Code runs "for real"
-                var mainViewModel = ((WinMainView)Application.Current.MainWindow).kpController;
+                var kpController = ((WinMainView)Application.Current.MainWindow).kpController;
                 // The scoring mode label is shown only when more than one keypad other than the
                 // main keyboard is connected.
-                scoringMode = mainViewModel.keyPads.Where(k => !k.IsMainKeyboard).Count() > 1 ? "Scoring Mode: " + dataService.GetPrefs().KeyPadScoringValue : String.Empty;
+                scoringMode = kpController.keyPads.Where(k => !k.IsMainKeyboard).Count() > 1 ? "Scoring Mode: " + dataService.GetPrefs().KeyPadScoringValue : String.Empty;
 
                 // Any change of current contest reloads the view, and a new random order is
                 // allowed while that contest is unscored.
