@@ -127,7 +127,7 @@ namespace DalbeLia {
             }
 
             // Subtracting half the measured width centres the text on x.
-            double   x2 = Convert.ToDouble(x - (ftxt.Width / 2));
+            double   x2 = x - (ftxt.Width / 2);
             ctx.DrawText(ftxt, new System.Windows.Point(x2, y));
         }
 
@@ -145,9 +145,9 @@ namespace DalbeLia {
                 ftxt.SetFontFamily(new FontFamily("Lucida Calligraphy"));
             }
 
-            double   y2 = Convert.ToDouble(y);
+            double   y2 = y;
             // Subtracting the full width makes x the right edge of the text.
-            double   x2 = Convert.ToDouble(x - (ftxt.Width));
+            double   x2 = x - (ftxt.Width);
             ctx.DrawText(ftxt, new System.Windows.Point(x2, y2));
         }
 

@@ -36,7 +36,7 @@ namespace DalbeLia
                     = DependencyProperty.Register("Text",
                                                     typeof(string),
                                                     typeof(CaptionedTextBox),
-                                                    new FrameworkPropertyMetadata((String)string.Empty,
+                                                    new FrameworkPropertyMetadata(string.Empty,
                                                                                   FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
                                                                                   new PropertyChangedCallback(OnTextChanged)));
 
@@ -67,7 +67,7 @@ namespace DalbeLia
                     = DependencyProperty.Register("Caption",
                                                     typeof(string),
                                                     typeof(CaptionedTextBox),
-                                                    new FrameworkPropertyMetadata((String)string.Empty));
+                                                    new FrameworkPropertyMetadata(string.Empty));
 
 
         // button tooltip
@@ -83,7 +83,7 @@ namespace DalbeLia
                     = DependencyProperty.Register("ButtonToolTip",
                                                     typeof(string),
                                                     typeof(CaptionedTextBox),
-                                                    new FrameworkPropertyMetadata((String)"Clear value"));
+                                                    new FrameworkPropertyMetadata("Clear value"));
         private void canClearValue(object sender, CanExecuteRoutedEventArgs e) {
             // The clear button is disabled when Text is null or empty, so clearing never raises
             // TextChanged for an empty value.

@@ -22,7 +22,7 @@ namespace DalbeLia
 				{
 					// SpecifyKind marks the stored value as UTC so that ToLocalTime shifts it. The
 					// output uses a 12-hour clock with AM/PM.
-					return DateTime.SpecifyKind((DateTime)utcDate, DateTimeKind.Utc).ToLocalTime()
+					return DateTime.SpecifyKind(utcDate, DateTimeKind.Utc).ToLocalTime()
 							.ToString("MM/dd/yyyy hh:mm:ss tt");
 				}
 			}

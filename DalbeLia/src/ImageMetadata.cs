@@ -84,7 +84,7 @@ namespace DalbeLia
                     // characters run past the 51-byte copy and throw.
                     for (i = 12; i <= 11 + Convert.ToInt32(c2[11]); i++)
                     {
-                        sProfile = sProfile + (Convert.ToChar(c2[i])).ToString();
+                        sProfile = sProfile + c2[i].ToString();
                     }
                 }
 
@@ -94,7 +94,7 @@ namespace DalbeLia
                     foreach (var p in propertyItems)
                     {
                         //1st go find the most accurate ICC profile on board
-                        if (p.Id.ToString() == ((UInt16)34675).ToString())
+                        if (p.Id == 34675)
                         {
                             // At most the first 1024 bytes of the profile are searched for the
                             // description.
@@ -109,25 +109,25 @@ namespace DalbeLia
                             }
 
                             //here the ICC parsing MAGIC begins
-                            i2 = (s1.ToString().IndexOf("desc" + (char)0 + (char)0 + (char)0 + (char)0 + (char)0 + (char)0 + (char)0, 0)) + 1;
+                            i2 = (s1.IndexOf("desc" + (char)0 + (char)0 + (char)0 + (char)0 + (char)0 + (char)0 + (char)0, 0)) + 1;
                             string r2 = null;
 
                             if (i2 > 0)
                             {
-                                r2 = Convert.ToString(s1.ToString().Substring(i2 - 1));
-                                i2 = (s1.ToString().IndexOf("desc" + (char)0 + (char)0 + (char)0 + (char)0 + (char)0 + (char)0 + (char)0, 0)) + 1;
+                                r2 = s1.Substring(i2 - 1);
+                                i2 = (s1.IndexOf("desc" + (char)0 + (char)0 + (char)0 + (char)0 + (char)0 + (char)0 + (char)0, 0)) + 1;
 
                                 // Repeats while any two adjacent nulls remain, although one
                                 // RemoveNulls pass already strips every null.
-                                while ((r2.ToString().IndexOf("" + (char)0 + (char)0, 0, StringComparison.Ordinal)) + 1 != 0)
+                                while ((r2.IndexOf("" + (char)0 + (char)0, 0, StringComparison.Ordinal)) + 1 != 0)
                                 {
                                     r2 = RemoveNulls(r2);
                                 }
 
-                                i2 = (r2.ToString().IndexOf(((char)0).ToString(), 0)) + 1;
+                                i2 = (r2.IndexOf(((char)0).ToString(), 0)) + 1;
 
                                 // Skips one character past the first null left after stripping.
-                                sProfile = r2.ToString().Substring(i2 + 2 - 1);
+                                sProfile = r2.Substring(i2 + 2 - 1);
                             }
                             else
                             {
@@ -138,7 +138,7 @@ namespace DalbeLia
 
                         // 40961 is the colour space property id; a value of 1 is reported as sRGB
                         // and never overrides a profile name already found.
-                        if (p.Id.ToString() == ((UInt16)40961).ToString() & sProfile == "")
+                        if (p.Id == 40961 & sProfile == "")
                         {
                             if (p.Value[0] == 1)
                             {

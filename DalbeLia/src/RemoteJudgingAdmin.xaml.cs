@@ -221,7 +221,7 @@ namespace DalbeLia {
 				catch (Exception ee) {
 					// Any failure, including reaching the server, is handed to the completed
 					// handler as the result rather than thrown.
-					e.Result = ee as Exception;
+					e.Result = ee;
 				}
 			};
 			w.ProgressChanged += delegate (object s, ProgressChangedEventArgs e) {
@@ -399,7 +399,7 @@ namespace DalbeLia {
 					Log.LogActivity("UploadRemoteJudgingContest", currentContest.ContestName, currentContest.ContestDateNumber, currentContest.FinalEntryDateNumber, string.Empty);
 				}
 				catch (Exception ee) {
-					e.Result = ee as Exception;
+					e.Result = ee;
 				}
 			};
 			w.ProgressChanged += delegate (object s, ProgressChangedEventArgs e) {
@@ -454,7 +454,7 @@ namespace DalbeLia {
 					Log.LogActivity("DeleteRemoteJudgingContest", dataService.CurrentContest.ContestName, dataService.CurrentContest.ContestDateNumber, dataService.CurrentContest.FinalEntryDateNumber, string.Empty);
 				}
 				catch (Exception ee) {
-					e.Result = ee as Exception;
+					e.Result = ee;
 				}
 			};
 			w.RunWorkerCompleted += delegate (object s, RunWorkerCompletedEventArgs e) {

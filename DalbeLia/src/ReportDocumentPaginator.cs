@@ -119,7 +119,7 @@ namespace DalbeLia
                 dc.DrawRectangle(null, p, new System.Windows.Rect(0, pageHeight, 1, 1));
             }
 
-            return (new DocumentPage(drawingVisual as Visual));
+            return (new DocumentPage(drawingVisual));
         }
 
         /// <summary>

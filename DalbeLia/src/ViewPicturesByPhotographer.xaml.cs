@@ -32,14 +32,14 @@ namespace DalbeLia {
                 set { SetValue(FirstNameProperty, value); }
             }
             public static readonly DependencyProperty FirstNameProperty =
-                DependencyProperty.Register("FirstName", typeof(string), typeof(Photographer), new FrameworkPropertyMetadata((string)string.Empty));
+                DependencyProperty.Register("FirstName", typeof(string), typeof(Photographer), new FrameworkPropertyMetadata(string.Empty));
 
             public string LastName {
                 get { return (string)GetValue(LastNameProperty); }
                 set { SetValue(LastNameProperty, value); }
             }
             public static readonly DependencyProperty LastNameProperty =
-                DependencyProperty.Register("LastName", typeof(string), typeof(Photographer), new FrameworkPropertyMetadata((string)string.Empty));
+                DependencyProperty.Register("LastName", typeof(string), typeof(Photographer), new FrameworkPropertyMetadata(string.Empty));
 
             public string FullName { get { return FirstName + " " + LastName; } }
         }
@@ -49,7 +49,7 @@ namespace DalbeLia {
             set { SetValue(startDateProperty, value); }
         }
         public static readonly DependencyProperty startDateProperty =
-            DependencyProperty.Register("startDate", typeof(DateTime), typeof(ViewPicturesByPhotographer), new FrameworkPropertyMetadata((DateTime)DateTime.Today.AddMonths(-1),
+            DependencyProperty.Register("startDate", typeof(DateTime), typeof(ViewPicturesByPhotographer), new FrameworkPropertyMetadata(DateTime.Today.AddMonths(-1),
                 FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnstartDateChanged));
         /// <summary>
         /// startDate and endDate both bind two-way to the date pickers; any change in either
@@ -65,7 +65,7 @@ namespace DalbeLia {
             set { SetValue(endDateProperty, value); }
         }
         public static readonly DependencyProperty endDateProperty =
-            DependencyProperty.Register("endDate", typeof(DateTime), typeof(ViewPicturesByPhotographer), new FrameworkPropertyMetadata((DateTime)DateTime.Today,
+            DependencyProperty.Register("endDate", typeof(DateTime), typeof(ViewPicturesByPhotographer), new FrameworkPropertyMetadata(DateTime.Today,
                 FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnendDateChanged));
         private static void OnendDateChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) { (d as ViewPicturesByPhotographer).OnendDateChanged(e); }
         protected virtual void OnendDateChanged(DependencyPropertyChangedEventArgs e) {
@@ -123,7 +123,7 @@ namespace DalbeLia {
             set { SetValue(winnersOnlyProperty, value); }
         }
         public static readonly DependencyProperty winnersOnlyProperty =
-            DependencyProperty.Register("winnersOnly", typeof(bool), typeof(ViewPicturesByPhotographer), new FrameworkPropertyMetadata((bool)false,
+            DependencyProperty.Register("winnersOnly", typeof(bool), typeof(ViewPicturesByPhotographer), new FrameworkPropertyMetadata(false,
                 FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnwinnersOnlyChanged));
         private static void OnwinnersOnlyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) { (d as ViewPicturesByPhotographer).OnwinnersOnlyChanged(e); }
         protected virtual void OnwinnersOnlyChanged(DependencyPropertyChangedEventArgs e) {

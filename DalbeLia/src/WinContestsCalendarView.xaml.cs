@@ -50,7 +50,7 @@ namespace DalbeLia {
             DependencyProperty.Register("scale",
                 typeof(double),
                 typeof(WinContestsCalendarView),
-                new FrameworkPropertyMetadata((double)1.0));
+                new FrameworkPropertyMetadata(1.0));
         public double scale {
             get { return (double)GetValue(scaleProperty); }
             set { SetValue(scaleProperty, value); }

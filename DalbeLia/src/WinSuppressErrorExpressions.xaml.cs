@@ -13,7 +13,7 @@ namespace DalbeLia
     /// </summary>
     public partial class WinSuppressErrorExpressions : Window
     {
-        public static readonly DependencyProperty scaleProperty = DependencyProperty.Register(nameof(scale), typeof(double), typeof(WinSuppressErrorExpressions), new FrameworkPropertyMetadata((double)1.25));
+        public static readonly DependencyProperty scaleProperty = DependencyProperty.Register(nameof(scale), typeof(double), typeof(WinSuppressErrorExpressions), new FrameworkPropertyMetadata(1.25));
         public double scale
         {
             get { return (double)GetValue(scaleProperty); }

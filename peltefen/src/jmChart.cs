@@ -1126,7 +1126,7 @@ namespace peltefen
         private void doMouseDown(object sender, MouseButtonEventArgs e)
         {
             //fire BarClick event for each bar clicked
-            HitTestResult htr = VisualTreeHelper.HitTest(this, new System.Windows.Point(e.GetPosition(this).X, e.GetPosition(this).Y));
+            HitTestResult htr = VisualTreeHelper.HitTest(this, e.GetPosition(this));
             if (htr.VisualHit is Rectangle)
             {
                 Rectangle r = (Rectangle)htr.VisualHit;

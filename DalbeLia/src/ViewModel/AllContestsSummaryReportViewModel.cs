@@ -67,7 +67,7 @@ namespace DalbeLia.ViewModel
                     // range used by getTable.
                     string sTitle = "Contest Report for " + startDate.ToShortDateString() + " to " + endDate.ToShortDateString();
                     System.Windows.Controls.PrintDialog printDialog = new System.Windows.Controls.PrintDialog();
-                    if ((bool)printDialog.ShowDialog().GetValueOrDefault())
+                    if (printDialog.ShowDialog().GetValueOrDefault())
                     {
                         PrintQueue pq = printDialog.PrintQueue;
                         PrintTicket ticket = pq.DefaultPrintTicket;

@@ -293,8 +293,8 @@ namespace DalbeLia.ViewModel
             {
                 // Min and Max throw on an empty contest cache. The catch then leaves both dates at
                 // today, or keeps startDate if only Max failed.
-                startDate = Utils.DateNumberToDate((int)dataService.GetContestsFromCache().Select(cc => cc.ContestDateNumber).Min());
-                endDate = Utils.DateNumberToDate((int)dataService.GetContestsFromCache().Select(cc => cc.ContestDateNumber).Max());
+                startDate = Utils.DateNumberToDate(dataService.GetContestsFromCache().Select(cc => cc.ContestDateNumber).Min());
+                endDate = Utils.DateNumberToDate(dataService.GetContestsFromCache().Select(cc => cc.ContestDateNumber).Max());
             }
             catch (Exception ex) { string message = ex.Message; }
         }
