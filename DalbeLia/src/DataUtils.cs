@@ -64,9 +64,6 @@ namespace DalbeLia
         public static void CopyObject(object Source, object Dest)
         {
             if (Source == null || Dest == null) return;
-            Type sourceType = Source.GetType();
-            Type destType = Dest.GetType();
-
             PropertyInfo[] srcProps = Source.GetType().GetProperties();
             PropertyInfo[] destProps = Dest.GetType().GetProperties();
             foreach (PropertyInfo p in destProps)

@@ -130,8 +130,6 @@ namespace DalbeLia
                                 while (reader.Read()) {
                                     if (isFirstReadOfData) {
                                         for (int i = 0; i < reader.FieldCount; i++) {
-                                            var newName = reader.GetValue(i) as string;
-
                                             // A repeated header name makes Columns.Add throw. The
                                             // catch below then aborts the whole import before any
                                             // row is saved.
@@ -280,7 +278,7 @@ namespace DalbeLia
 
                     // Emails are compared case-insensitively. A duplicate is counted as skipped
                     // and is never saved.
-                    if (profilesInOrg.Where(p => p.Email.ToLower() == email.ToLower()).Count() > 0) {
+                    if (dupProfiles.Length > 0) {
                         worker.ReportProgress(0, string.Format("Line {0} Duplicate user skipped {1}", 
                             iRow.ToString().PadLeft(2, ' '), userProfile.FullNamePlusEmail));
                         cSkipped++;

@@ -169,8 +169,6 @@ namespace DalbeLia
                     GalaSoft.MvvmLight.Messaging.Messenger.Default.Send((System.Exception)e.Result);
                     GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new StatusMessage("Can't connect to server"));
                 } else {
-                    var x = e.Result as string;
-
                     // After a delete, the data is reloaded so that the earliest dates and the
                     // default cut-off reflect what remains. The current ticks are carried over by
                     // getData.

@@ -202,13 +202,11 @@ namespace DalbeLia {
             foreach (var photog in dictPhotographers.Values.OrderBy(p => p.PhotographerLastName)) {
                 jm.Bar b = new jm.Bar { BarLabel = photog.PhotographerFullName };
                 this.chartLeft.Bars.Add(b);
-                jm.DataPoint dp;
-                jm.DataPoint dpb;
                 // Both segments carry the same tooltip, so hovering either part of a stacked bar
                 // shows the full breakdown. Example: 3 winners of 10 entries gives segments 3 and
                 // 7.
-                b.DataPoints.Add(dp = new jm.DataPoint { Legend = "Num Winners", YValue = photog.numWinningPictures, ToolTip = photog.PhotographerFullName + "\n" + photog.numWinningPictures + " Winners\n" + (photog.totalPictures - photog.numWinningPictures) + " Not Winners\n" + photog.totalPictures + " Total Entered" });
-                b.DataPoints.Add(dpb = new jm.DataPoint { Legend = "Num Not Winners", YValue = (photog.totalPictures - photog.numWinningPictures), ToolTip = photog.PhotographerFullName + "\n" + photog.numWinningPictures + " Winners\n" + (photog.totalPictures - photog.numWinningPictures) + " Not Winners\n" + photog.totalPictures + " Total Entered" });
+                b.DataPoints.Add(new jm.DataPoint { Legend = "Num Winners", YValue = photog.numWinningPictures, ToolTip = photog.PhotographerFullName + "\n" + photog.numWinningPictures + " Winners\n" + (photog.totalPictures - photog.numWinningPictures) + " Not Winners\n" + photog.totalPictures + " Total Entered" });
+                b.DataPoints.Add(new jm.DataPoint { Legend = "Num Not Winners", YValue = (photog.totalPictures - photog.numWinningPictures), ToolTip = photog.PhotographerFullName + "\n" + photog.numWinningPictures + " Winners\n" + (photog.totalPictures - photog.numWinningPictures) + " Not Winners\n" + photog.totalPictures + " Total Entered" });
             }
             this.chartLeft.Refresh();
 

@@ -122,8 +122,7 @@ namespace DalbeLia
 
         private void loadMonthContestDates()
         {
-           int intYrmon = yrmon;
-           string strYrmon = intYrmon.ToString();
+           string strYrmon = yrmon.ToString();
            int yr = int.Parse(strYrmon.Substring(0, 4));
            int mon = int.Parse(strYrmon.Substring(4, 2));
             //contest list for user clicking on a specific date

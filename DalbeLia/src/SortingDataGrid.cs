@@ -111,8 +111,6 @@ namespace DalbeLia
                         headerContent = t;
                     }
 
-                    UIElement o = headerContent;
-
                     Button b = new Button();
 
                     b.FontWeight = HeadersAreBold?FontWeights.Bold:FontWeights.Normal;
@@ -126,7 +124,7 @@ namespace DalbeLia
 
                     panel.Orientation = Orientation.Horizontal;
 
-                    panel.Children.Add(o);
+                    panel.Children.Add(headerContent);
 
                     Image img = new Image();
                     img.Height = 11;

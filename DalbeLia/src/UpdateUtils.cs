@@ -33,8 +33,7 @@ namespace DalbeLia
             {
                 try
                 {
-                    var reslts = dataService.GetSetupProgramBytes();
-                    e.Result = reslts;
+                    e.Result = dataService.GetSetupProgramBytes();
                 }
                 catch (Exception ex)
                 {

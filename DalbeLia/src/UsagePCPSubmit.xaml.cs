@@ -199,11 +199,9 @@ namespace DalbeLia
 
         string getMajorVersion(string version) {
             try {
-                string s = version;
                 // Only the first three parts are kept, then ".0" is appended: "4.2" becomes
                 // "4.2.0". Any exception returns the input as is.
-                s = string.Join(".", s.Split('.').Take(3)) + ".0";
-                version = s;
+                version = string.Join(".", version.Split('.').Take(3)) + ".0";
             }
             catch { }
             return version;

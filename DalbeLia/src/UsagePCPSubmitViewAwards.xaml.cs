@@ -187,9 +187,7 @@ namespace DalbeLia {
         }
         private string getMajorVersion(string version) {
             try {
-                string tmp = version;
-                tmp = String.Join(".", tmp.Split('.').Take(3)) + ".0";
-                version = tmp;
+                version = String.Join(".", version.Split('.').Take(3)) + ".0";
             } catch { }
 
             return version;

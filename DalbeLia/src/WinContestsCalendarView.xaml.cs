@@ -132,7 +132,6 @@ namespace DalbeLia {
             DependencyPropertyChangedEventArgs e) {
 
 
-            var cs = e.NewValue as Contest;
             // Setting DialogResult closes the window, so the window must have been opened with
             // ShowDialog. Any change of CurrentContest, including to null, confirms and closes.
             DialogResult = true;

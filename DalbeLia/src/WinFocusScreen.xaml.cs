@@ -121,11 +121,6 @@ namespace DalbeLia {
         }
 
         private void showWindow() {
-            Brush bKRed = new SolidColorBrush(Colors.Red);
-            Brush bKBlack = new SolidColorBrush(Colors.Black);
-            Brush bKGray = new SolidColorBrush(Colors.Gray);
-            Brush bKTransparent = new SolidColorBrush(Colors.Transparent);
-
             // Placement must come first, because the sizes below read the window's actual size.
             szString = WindowUtils.setWindowSizeAndPosition(this, _dataService.GetPrefs().UseSecondMonitorForScoring);
 

@@ -30,7 +30,6 @@ namespace DalbeLia {
         }
         /// <summary>If MessageIsFilePath = true, Message contains the file name to open, otherwise Message contains the message to write to screen</summary>
         public WinShowTextMessage(string Message, bool MessageIsFilePath) {
-            string data = string.Empty;
             this.InitializeComponent();
             // File.Exists is false for a missing file, a null, empty or invalid path, or a path
             // without permission. DisplayMessage then names the file that could not be found.
@@ -38,8 +37,7 @@ namespace DalbeLia {
                 if (File.Exists(Message)) {
                     // Reads the whole file at once. The encoding is taken from a byte-order mark,
                     // else UTF-8.
-                    data = File.ReadAllText(Message);
-                    DisplayMessage = data;
+                    DisplayMessage = File.ReadAllText(Message);
                 } else {
                     DisplayMessage = "File not found: " + Message;
                 }
@@ -50,15 +48,13 @@ namespace DalbeLia {
 
         /// <summary>If MessageIsFilePath = true, Message contains the file name to open, otherwise Message contains the message to write to screen</summary>
         public WinShowTextMessage(string Message, string Title, bool MessageIsFilePath) {
-            string data = string.Empty;
             InitializeComponent();
             this.Title = Title;
 
             // Same rules as the two-argument constructor, apart from the Title.
             if (MessageIsFilePath) {
                 if (File.Exists(Message)) {
-                    data = File.ReadAllText(Message);
-                    DisplayMessage = data;
+                    DisplayMessage = File.ReadAllText(Message);
                 } else {
                     DisplayMessage = "File not found: " + Message;
                 }
