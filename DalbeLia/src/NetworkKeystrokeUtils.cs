@@ -13,7 +13,6 @@ namespace DalbeLia {
     /// the MVVM Light messenger.
     /// </summary>
     public class NetworkKeystrokeUtils {
-        static private bool cancelRequest = false;
         static private bool isRunning = false;
         static private BackgroundWorker currentWorker = null;
 
@@ -36,7 +35,6 @@ namespace DalbeLia {
         public static void stop() {
             if ( isRunning ) {
                 isRunning = false;
-                cancelRequest = true;
                 if ( currentWorker != null )
                     currentWorker.CancelAsync();
             }
@@ -105,7 +103,6 @@ namespace DalbeLia {
                     (s, e) => {
                         // Clearing the flag here lets a later start run a new loop.
                         if ( s == currentWorker ) {
-                            cancelRequest = false;
                             isRunning = false;
                         }
                     });
