@@ -70,8 +70,8 @@ namespace DalbeLia.ViewModel
 
         public const string fgSlideShowPropertyName = "fgSlideShow";
         /// <summary>
-        /// Colours are passed into the embed query string as given, so they must be values the
-        /// embedded page accepts, such as colour names.
+        /// Colours are escaped into the embed query string, so the embedded page gets them as
+        /// given; they must be values it accepts, such as colour names.
         /// </summary>
         private string _fgSlideShow = "Black";
         public string fgSlideShow
@@ -358,6 +358,8 @@ namespace DalbeLia.ViewModel
                 {
                     RaisePropertyChanging(heightSlideshowPropertyName);
                     _heightSlideshow = value;
+                    RaisePropertyChanged(heightSlideshowPropertyName);
+                    loadSlideshow();
                 }
             }
         }
@@ -506,12 +508,12 @@ namespace DalbeLia.ViewModel
         {
             StringBuilder sb = new StringBuilder();
             sb.Append(@"<iframe src=""http://www.contest-gallery.example/ClubPagesJS/SlideShowJS.aspx#?cn=");
-            // The organisation name and the option values are appended as they are, without URL
-            // encoding.
-            sb.Append(dataService.CurrentUserProfile.OrgName);
-            sb.Append("&background=" + bgSlideShow);
-            sb.Append("&foreground=" + fgSlideShow);
-            sb.Append("&border=" + bdSlideShow);
+            // The organisation name and the colours are URL encoded, so any text keeps the query
+            // string and the attribute whole.
+            sb.Append(escapeQueryValue(dataService.CurrentUserProfile.OrgName));
+            sb.Append("&background=" + escapeQueryValue(bgSlideShow));
+            sb.Append("&foreground=" + escapeQueryValue(fgSlideShow));
+            sb.Append("&border=" + escapeQueryValue(bdSlideShow));
             sb.Append("&cbld=" + captionBoldSlidesShow.ToString());
             sb.Append("&interval=" + intervalSlideshowSeconds.ToString() );
             // Width and height go into the inline style in pixels. With the defaults this gives
@@ -531,8 +533,8 @@ namespace DalbeLia.ViewModel
             {
                 StringBuilder sb = new StringBuilder();
                 sb.Append(@"<iframe src=""http://www.contest-gallery.example/ClubPagesJS/ContestResultsJS.aspx#?cn=");
-                sb.Append(dataService.CurrentUserProfile.OrgName);
-                sb.Append(@"&background=" + bgContestResults + @"&foreground=" + fgContestResults + @"&border=" + bdContestResults + @"&seasonBreakMonth=" + this.SeasonMonth.MonthNumber.ToString());
+                sb.Append(escapeQueryValue(dataService.CurrentUserProfile.OrgName));
+                sb.Append(@"&background=" + escapeQueryValue(bgContestResults) + @"&foreground=" + escapeQueryValue(fgContestResults) + @"&border=" + escapeQueryValue(bdContestResults) + @"&seasonBreakMonth=" + this.SeasonMonth.MonthNumber.ToString());
                 sb.Append(@"&showContestReport=" + (showContestReportContestResults ? "true" : "false"));
                 sb.Append(@"&showOrgName=" + (showOrgNameContestResults ? "true" : "false"));
                 sb.AppendLine(@"""");
@@ -549,14 +551,19 @@ namespace DalbeLia.ViewModel
         {
             StringBuilder sb = new StringBuilder();
             sb.Append(@"<iframe src=""http://www.contest-gallery.example/ClubPagesJS/GalleryJS.aspx#?cn=");
-            sb.Append(dataService.CurrentUserProfile.OrgName);
-            sb.Append(@"&background=" + bgImageGallery + @"&foreground=" + fgImageGallery + @"&border=" + bdImageGallery + @"&captionLocation=" + this.captionLocation);
+            sb.Append(escapeQueryValue(dataService.CurrentUserProfile.OrgName));
+            sb.Append(@"&background=" + escapeQueryValue(bgImageGallery) + @"&foreground=" + escapeQueryValue(fgImageGallery) + @"&border=" + escapeQueryValue(bdImageGallery) + @"&captionLocation=" + this.captionLocation);
             sb.AppendLine(@"""");
             sb.AppendLine(@" style=""width: 99%; height: 1200px; overflow: hidden;"" scrolling=""no"">");
             sb.AppendLine(@" <p>Your browser does not support iframes.</p>");
             sb.AppendLine("</iframe>");
 
             ImageGallery = sb.ToString();
+        }
+
+        private static string escapeQueryValue(string value)
+        {
+            return System.Uri.EscapeDataString(value ?? string.Empty);
         }
 
         #region Nested classes
