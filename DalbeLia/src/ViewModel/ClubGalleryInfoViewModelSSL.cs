@@ -444,10 +444,10 @@ namespace DalbeLia.ViewModel
             {
                 if (_heightSlideshow != value)
                 {
-                    // Only PropertyChanging is raised and no snippet is rebuilt. The new height
-                    // appears in the snippet only at the next loadSlideshow call.
                     RaisePropertyChanging(heightSlideshowPropertyName);
                     _heightSlideshow = value;
+                    RaisePropertyChanged(heightSlideshowPropertyName);
+                    loadSlideshow();
                 }
             }
         }
