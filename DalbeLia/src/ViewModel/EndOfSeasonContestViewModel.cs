@@ -607,7 +607,7 @@ namespace DalbeLia.ViewModel
                 // CanExecuteChanged for CopyPicturesCommand after the copy.
                 CommandManager.InvalidateRequerySuggested();
             };
-            bw.RunWorkerAsync(new object[] { EOSContestsView.Where(s => s.isSelected).ToList<EOSContest>(), SelectedTargetContest, (scoresToReport.Where(s => s.isSelected)).Select(s => s.score.ToLongString()).ToList<string>() });
+            bw.RunWorkerAsync(new object[] { EOSContests.Where(s => s.isSelected).ToList<EOSContest>(), SelectedTargetContest, (scoresToReport.Where(s => s.isSelected)).Select(s => s.score.ToLongString()).ToList<string>() });
         }
 
         private void setFilter()
@@ -635,8 +635,8 @@ namespace DalbeLia.ViewModel
             bool isThere = (filter2.Length == 0) || (rx.IsMatch(oc.Contest.ContestName.ToLower()));
             // EOSContestsView is filled as a side effect of the filter running, so it only holds
             // the contests the default view has evaluated since setFilter cleared it; copyPictures
-            // reads its selections from here, so a selected contest hidden by the filter is not
-            // copied.
+            // reads its selections from EOSContests, so a selected contest hidden by the filter is
+            // copied too, as the copy command's enable check counts it.
             if (isThere) EOSContestsView.Add(oc);
             return isThere;
         }
