@@ -409,6 +409,8 @@ namespace DalbeLia.ViewModel {
 				selectedKeyPad.StatusMessageIgnore = string.Empty;
 				selectedKeyPad.IsEnabled = true;
 				selectedKeyPad.IsIgnored = false;
+				// The pad is assigned; a press on another keyboard must not rebind it.
+				selectedKeyPad = null;
 
 				foreach (KeyPad p in keyPads)
 				{
