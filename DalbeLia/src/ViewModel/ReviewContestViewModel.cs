@@ -594,8 +594,8 @@ namespace DalbeLia.ViewModel
         private void showScoreDistributionChart()
         {
             // Nothing is drawn, and isChartVisible is left unchanged, when the prefs turn the
-            // distribution chart off.
-            if (!prefs.ShowScoreDistributionWhenReviewing) return;
+            // distribution chart off, or before the chart control has loaded (its load draws it).
+            if (!prefs.ShowScoreDistributionWhenReviewing || chartScoreDistribution == null) return;
             chartScoreDistribution.Bars.Clear();
             picScoreCounts.Clear();
 
