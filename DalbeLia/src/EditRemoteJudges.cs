@@ -175,7 +175,7 @@ namespace DalbeLia
 			tmpJudge.FirstName = tmpJudge.FirstName.Trim ();
 			tmpJudge.LastName = tmpJudge.LastName.Trim ();
 
-			var similarEmail = allJudgesThisOrg.Where (j => j != selectedJudge && j.Email.ToLower () == tmpJudge.Email.ToLower ()).FirstOrDefault ();
+			var similarEmail = allJudgesThisOrg?.Where (j => j != selectedJudge && j.Email.ToLower () == tmpJudge.Email.ToLower ()).FirstOrDefault ();
 
 			if (similarEmail != null) {
 				errorText = "You already have a judge with this email";
@@ -198,11 +198,16 @@ namespace DalbeLia
 					using (var client = ServiceClient.judgingClient) {
 						client.SaveJudge (XferKey.GenKey (), judge);
 					}
-				} catch { }
+				} catch (Exception e1) {
+					e.Result = e1;
+				}
 			};
 			bw.RunWorkerCompleted += (s, e) => {
 				Messenger.Default.Send (new BusyMessage (BusyMessageEnum.NotBusy));
-				loadJudges (SelectedOrgName);
+				if (e.Result is Exception)
+					Messenger.Default.Send (new StatusMessage ("Can't connect to server " + ((Exception)e.Result).Message));
+				else
+					loadJudges (SelectedOrgName);
 			};
 			bw.RunWorkerAsync (tmpJudge);
 		}
@@ -219,12 +224,17 @@ namespace DalbeLia
 					using (var client = ServiceClient.judgingClient) {
 						client.DeleteJudge (XferKey.GenKey (), judge.Email, dataService.CurrentOrg.OrgName);
 					}
-				} catch { }
+				} catch (Exception e1) {
+					e.Result = e1;
+				}
 			};
 
 			bw.RunWorkerCompleted += (s, e) => {
 				Messenger.Default.Send (new BusyMessage (BusyMessageEnum.NotBusy));
-				loadJudges (SelectedOrgName);
+				if (e.Result is Exception)
+					Messenger.Default.Send (new StatusMessage ("Can't connect to server " + ((Exception)e.Result).Message));
+				else
+					loadJudges (SelectedOrgName);
 			};
 
 			bw.RunWorkerAsync (tmpJudge);
