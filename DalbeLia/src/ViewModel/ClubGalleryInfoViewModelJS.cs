@@ -8,6 +8,7 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
+using static DalbeLia.ViewModel.ClubGalleryInfoViewModelSSL;
 
 namespace DalbeLia.ViewModel
 {
@@ -559,11 +560,6 @@ namespace DalbeLia.ViewModel
             sb.AppendLine("</iframe>");
 
             ImageGallery = sb.ToString();
-        }
-
-        private static string escapeQueryValue(string value)
-        {
-            return System.Uri.EscapeDataString(value ?? string.Empty);
         }
 
         #region Nested classes

@@ -618,7 +618,7 @@ namespace DalbeLia.ViewModel
 
         }
 
-        private static string escapeQueryValue(string value)
+        internal static string escapeQueryValue(string value)
         {
             return System.Uri.EscapeDataString(value ?? string.Empty);
         }
